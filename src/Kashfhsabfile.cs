@@ -17,9 +17,7 @@ using AndroidX.AppCompat.App;
 using AndroidX.Core.App;
 using AndroidX.Core.Content;
 using SQLite;
-using Syncfusion.SfImageEditor.Android;
 using Xamarin.Essentials;
-using Calendar = Android.Icu.Util.Calendar;
 
 namespace Private_Secretary
 {

@@ -7,22 +7,15 @@ using AndroidX.AppCompat.App;
 using Android.Util;
 using System.IO;
 using Android.Views;
-using Syncfusion.SfImageEditor.Android;
-using Android.Graphics.Pdf;
 using Android.Content.PM;
 using Xamarin.Essentials;
 using Android.Gms.Ads;
 using Android.Net;
 using AndroidX.Core.Content;
 using AndroidX.Core.App;
-using Android.Webkit;
-using Android.Icu.Text;
-using Java.Interop;
 using Android.Graphics;
 using Android.Content.Res;
-using Android.Icu.Util;
 using Android;
-using Java.Net;
 
 
 namespace Private_Secretary

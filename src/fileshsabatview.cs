@@ -18,27 +18,18 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using AndroidX.AppCompat.App;
-using AndroidX.Core.View;
 using Android.Graphics;
 
-using Android.Graphics.Drawables;
 using Android.Widget;
 using Android.Runtime;
-using Android.Media;
 using Android.Views;
-using Android.Provider;
 using Xamarin.Essentials;
 using Android.Gms.Ads;
-using Android.Views.InputMethods;
 using static Android.Views.ViewGroup;
 using System.Runtime;
 
 using Android.Content.PM;
-using Android.Media.Effect;
-using Android.Webkit;
 using System.Timers;
-using static Android.Renderscripts.ScriptGroup;
-using static Android.Provider.MediaStore;
 using System.Resources;
 using Android.Content.Res;
 using AlertDialog = Android.App.AlertDialog;

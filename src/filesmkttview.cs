@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Gms.Ads;
 using Android.OS;
-using Android.Provider;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;

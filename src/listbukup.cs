@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
-using Android.Database;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
@@ -18,8 +17,6 @@ using Xamarin.Essentials;
 using SQLite;
 using System.IO;
 using Java.Util;
-using Android.Preferences;
-using Syncfusion.SfImageEditor.Android;
 using Android.Util;
 using AlertDialog = Android.App.AlertDialog;
 

@@ -4,7 +4,6 @@ using System.Text;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
-using Android.Database;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
