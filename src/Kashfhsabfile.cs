@@ -510,6 +510,7 @@ namespace Private_Secretary
                             monyy[i] = monyall.ToString();
                             biann[i] = item.bian;
                             codekeed[i] = item.Id;
+                            codenoakeed[i] = item.mony < 0 ? 2 : 1;
                             pathpic[i] = item.pathimage;
                             datee1[i] = item.txtdate.ToString();
                             i = i + 1;
@@ -552,6 +553,7 @@ namespace Private_Secretary
                             monyy[i] = monyall.ToString();
                             biann[i] = item.bian;
                             codekeed[i] = item.Id;
+                            codenoakeed[i] = item.mony < 0 ? 2 : 1;
                             pathpic[i] = item.pathimage;
                             datee1[i] = item.txtdate.ToString();
                             i = i + 1;
@@ -591,6 +593,7 @@ namespace Private_Secretary
                             monyy[i] = monyall.ToString();
                             biann[i] = item.bian;
                             codekeed[i] = item.Id;
+                            codenoakeed[i] = item.mony < 0 ? 2 : 1;
                             pathpic[i] = item.pathimage;
                             datee1[i] = item.txtdate.ToString();
                             i = i + 1;
@@ -629,6 +632,7 @@ namespace Private_Secretary
                         monyy[i] = monyall.ToString();
                         biann[i] = item.bian;
                         codekeed[i] = item.Id;
+                        codenoakeed[i] = item.mony < 0 ? 2 : 1;
                         pathpic[i] = item.pathimage;
                         datee1[i] = item.txtdate.ToString();
                         i = i + 1;
@@ -744,6 +748,7 @@ namespace Private_Secretary
                     monyy[i] = monyall.ToString();
                     biann[i] = item.bian;
                     codekeed[i] = item.Id;
+                    codenoakeed[i] = item.mony < 0 ? 2 : 1;
                     pathpic[i] = item.pathimage;
                     datee1[i] = item.txtdate.ToString();
                     i = i + 1;

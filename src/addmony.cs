@@ -228,9 +228,9 @@ namespace Private_Secretary
                 Toast.MakeText(this, Resources.GetString(Resource.String.helpsgl7), ToastLength.Short).Show();
                 return;
             }
-            // An edit deletes the old row by codekeed and inserts a fresh one below; deletedkl
-            // runs only for category 4.
-            if (tadeel == 1)
+            // An edit deletes its own old row by codekeed and inserts a fresh one below: delete2
+            // for an account entry, deletedkl for the ledger (category 4).
+            if (tadeel == 1 & tsneefbyanat < 4)
             {
                 sq.delete2(codekeed);
             }

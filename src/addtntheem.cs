@@ -130,8 +130,9 @@ namespace Private_Secretary
                 Toast.MakeText(this, Resources.GetString(Resource.String.helpsgl7), ToastLength.Short).Show();
                 return;
             }
-            // An edit deletes the old row by codekeed and then inserts a fresh one below.
-            if (tadeel==1)
+            // An edit deletes its own old row by codekeed and then inserts a fresh one below:
+            // deletetntheem for a plan line, deletemktt for a budget line (tsneefbyanat 0).
+            if (tadeel==1 & tsneefbyanat > 0)
             {
                 sq.deletetntheem(codekeed);
             }
