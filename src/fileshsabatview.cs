@@ -798,15 +798,8 @@ System.Environment.SpecialFolder.Personal),
                 var db = new SQLiteConnection(dbPath, true);
                 var listd = db.Query<SqliteDB.Filehsab>("SELECT * FROM Filehsab");
 
-
-                // These three are replaced here just as thdeethlist replaces them, so after an
-                // export the list positions still match the rows on screen, as long as the
-                // Filehsab table has not changed between the two queries.
-                tableItems = new List<TableItem>();
-
-                codefile = new int[listd.Count];
-                textfile = new string[listd.Count];
-
+                // The rows that thdeethlist put on screen are left as they are, so a click after
+                // an export still finds its account.
                 if (listd.Count > 0)
                 {
                     // anoan is set only by thdeethlist, so the report heading shows whatever

@@ -411,9 +411,6 @@ namespace Private_Secretary
                 var synd1 = new SQLiteConnection(dbPath, true);
                 var lstssda =
                     synd1.Query<SqliteDB.Filemktt>("SELECT * FROM Filemktt");
-                tableItems = new List<TableItem>();
-                codefile = new int[lstssda.Count];
-                textfile = new string[lstssda.Count];
                 if (lstssda.Count > 0)
                 {
                     // The title and the footer are only written when at least one account exists.

@@ -588,13 +588,8 @@ namespace Private_Secretary
                 if (findd == true)
                     lidt = db.Query<SqliteDB.datatntheem>("SELECT * FROM datatntheem  WHERE Idfile=? and bian like ?", codefile, "%" + nsfind + "%");
 
-                // These arrays are reset to the export's row count, but they are not filled here.
-                // After an export they stay empty until the list is reloaded.
-                tableItems = new List<TableItem>();
-                code = new int[lidt.Count];
-                monyy = new string[lidt.Count];
-                biann = new string[lidt.Count];
-                codekeed = new int[lidt.Count];
+                // The rows on screen and their arrays are left as the last load made them, so a
+                // long press after an export still finds its line.
                 // With no rows, the file holds only the header and separator, with no total or
                 // date line.
                 if (lidt.Count <= 0)
@@ -650,11 +645,6 @@ namespace Private_Secretary
                 if (findd == true)
                     lidt = db.Query<SqliteDB.Datamktt>("SELECT * FROM Datamktt  WHERE Idfile=? and bian like ?", codefile, "%" + nsfind + "%");
 
-                tableItems = new List<TableItem>();
-                code = new int[lidt.Count];
-                monyy = new string[lidt.Count];
-                biann = new string[lidt.Count];
-                codekeed = new int[lidt.Count];
                 if (lidt.Count <= 0)
                     txtv5.Text = "";
                 if (lidt.Count > 0)
