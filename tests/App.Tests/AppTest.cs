@@ -1,4 +1,6 @@
-using System.Reflection;
+using System.Xml.Linq;
+using Private_Secretary;
+using SQLite;
 using StandIn;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -12,18 +14,25 @@ public abstract class AppTest : IDisposable
     protected const string Download = "/storage/emulated/0/Download/";
     readonly string home = Directory.CreateTempSubdirectory("app-test").FullName;
     readonly HashSet<string> before = Entries();
-    protected readonly Device device;
+    protected Device device;
+    protected readonly SqliteDB sq;
 
     protected AppTest()
     {
         Environment.SetEnvironmentVariable("HOME", home);
-        device = new Device(typeof(Private_Secretary.Resource).Assembly);
+        device = Install();
+        sq = new SqliteDB();
     }
 
+    protected static Device Install() => new Device(typeof(Resource).Assembly);
+
     protected static string Personal => Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+    protected static string Today => DateTime.Today.ToShortDateString();
 
     static HashSet<string> Entries() => Directory.Exists(Download)
         ? Directory.GetFileSystemEntries(Download, "*", SearchOption.AllDirectories).ToHashSet() : new HashSet<string>();
+
+    protected static List<string> Written(string folder) => Entries().Where(p => p.StartsWith(Download + folder + "/")).ToList();
 
     public void Dispose()
     {
@@ -35,10 +44,41 @@ public abstract class AppTest : IDisposable
         Directory.Delete(home, true);
     }
 
+    protected string S(string name) => device.String(name);
+
+    // A string as the language's own file holds it.
+    protected string S(string language, string name) =>
+        XDocument.Load(Path.Combine(device.AppDir, "Resources", "values-" + language, "strings.xml")).Root
+            .Elements("string").Single(e => (string)e.Attribute("name") == name).Value;
+
+    protected List<T> Rows<T>(string sql) where T : new()
+    {
+        var db = new SQLiteConnection(Path.Combine(Personal, "msaryfy.db3"));
+        var rows = db.Query<T>(sql);
+        db.Close();
+        return rows;
+    }
+
     // The unlock screen opens home when no password is saved.
     protected void Home()
     {
         device.Launch();
         device.Tap("imageButton1");
+    }
+
+    // Fills the entry screen and saves it.
+    protected void Save(string bian, string amount, string date = null, bool expense = false)
+    {
+        device.Type("txt1", bian);
+        device.Type("txt2", amount);
+        if (date != null) device.Type("txt3", date);
+        device.Check(expense ? "radioButton2" : "radioButton1");
+        device.Tap("button1");
+    }
+
+    protected void Dialog(string text, string button = "positive")
+    {
+        device.Type("dialog", text);
+        device.Press(button);
     }
 }
