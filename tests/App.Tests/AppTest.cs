@@ -46,9 +46,9 @@ public abstract class AppTest : IDisposable
 
     protected string S(string name) => device.String(name);
 
-    // A string as the language's own file holds it.
+    // A string as the language's own file holds it ("" for the default file).
     protected string S(string language, string name) =>
-        XDocument.Load(Path.Combine(device.AppDir, "Resources", "values-" + language, "strings.xml")).Root
+        XDocument.Load(Path.Combine(device.AppDir, "Resources", language == "" ? "values" : "values-" + language, "strings.xml")).Root
             .Elements("string").Single(e => (string)e.Attribute("name") == name).Value;
 
     protected List<T> Rows<T>(string sql) where T : new()
