@@ -319,7 +319,7 @@ namespace StandIn
                 s.Append("  menu: " + string.Join(" | ", Top.Menu.Items.Select(i => Name("Id", i.ItemId) + " " + i.Title)) + "\n");
             if (Dialog is AlertDialog d)
             {
-                s.Append("  dialog: " + d.Title + (d.Message != null ? " - " + d.Message : "") + "\n");
+                s.Append("  dialog: " + string.Join(" - ", new[] { d.Title, d.Message }.Where(t => !string.IsNullOrEmpty(t))) + "\n");
                 if (d.View is TextView field)
                     s.Append("    field " + field.Shown + "\n");
                 s.Append("    buttons: " + string.Join(" | ", buttons.Where((b, k) => d.Labels[k] != null).Select(b => b + " " + d.Labels[Array.IndexOf(buttons, b)])) + "\n");
