@@ -266,7 +266,11 @@ namespace StandIn
 
         int IdOf(string id) => values["Id"].TryGetValue(id, out var value) ? value : throw new DeviceException("no id " + id);
 
-        public View Find(string id) => Top?.Content?.Tree.FirstOrDefault(v => v.Id == IdOf(id));
+        public View Find(string id)
+        {
+            int value = IdOf(id);
+            return Top?.Content?.Tree.FirstOrDefault(v => v.Id == value);
+        }
 
         public string Text(string id) => (Find(id) as TextView)?.Text;
 
@@ -294,7 +298,7 @@ namespace StandIn
             return list;
         }
 
-        public List<string> Rows(ListView list) => Enumerable.Range(0, list.Adapter?.Count ?? 0)
+        List<string> Rows(ListView list) => Enumerable.Range(0, list.Adapter?.Count ?? 0)
             .Select(i => string.Join(" | ", list.Adapter.GetView(i, null, list).Tree.Where(v => v.Id != 0).Select(v => v.Shown)))
             .ToList();
 
