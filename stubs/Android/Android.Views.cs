@@ -56,7 +56,6 @@ namespace Android.Views
 
     public class LayoutInflater
     {
-        static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
         readonly Context context;
 
         internal LayoutInflater(Context context) { this.context = context; }
@@ -86,13 +85,11 @@ namespace Android.Views
                 case "com.google.android.gms.ads.AdView": view = new Android.Gms.Ads.AdView(context); break;
                 default: view = new ViewGroup(context); break;
             }
-            var id = (string)e.Attribute(android + "id");
-            if (id != null)
-                view.Id = Device.Current.Value("Id", id.Substring(id.IndexOf('/') + 1));
+            view.Id = Device.Current.ElementId(e);
             if (view is TextView text)
             {
-                text.Text = Device.Current.Resolve(context, (string)e.Attribute(android + "text"));
-                text.Hint = Device.Current.Resolve(context, (string)e.Attribute(android + "hint"));
+                text.Text = Device.Current.Resolve(context, (string)e.Attribute(Device.android + "text"));
+                text.Hint = Device.Current.Resolve(context, (string)e.Attribute(Device.android + "hint"));
             }
             if (view is ViewGroup group)
                 foreach (var child in e.Elements())
@@ -121,7 +118,6 @@ namespace Android.Views
 
     public class MenuInflater
     {
-        static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
         readonly Context context;
 
         internal MenuInflater(Context context) { this.context = context; }
@@ -130,11 +126,10 @@ namespace Android.Views
         {
             foreach (var item in Device.Current.Xml("Menu", "menu", menuRes).Descendants("item"))
             {
-                var id = (string)item.Attribute(android + "id");
                 ((OptionsMenu)menu).Items.Add(new OptionsItem
                 {
-                    ItemId = Device.Current.Value("Id", id.Substring(id.IndexOf('/') + 1)),
-                    Title = Device.Current.Resolve(context, (string)item.Attribute(android + "title"))
+                    ItemId = Device.Current.ElementId(item),
+                    Title = Device.Current.Resolve(context, (string)item.Attribute(Device.android + "title"))
                 });
             }
         }

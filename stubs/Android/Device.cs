@@ -27,7 +27,7 @@ namespace StandIn
 
     public class Device
     {
-        static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
+        internal static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
         static readonly string[] buttons = { "positive", "neutral", "negative" };
 
         readonly Dictionary<string, Dictionary<string, int>> values = new Dictionary<string, Dictionary<string, int>>();
@@ -65,7 +65,7 @@ namespace StandIn
                     .ToDictionary(f => f.Name, f => (int)f.GetRawConstantValue());
             var manifest = XDocument.Load(Path.Combine(AppDir, "Properties", "AndroidManifest.xml")).Root;
             declared = manifest.Elements("uses-permission")
-                .Where(p => (int?)p.Attribute(android + "maxSdkVersion") == null || (int)p.Attribute(android + "maxSdkVersion") >= (int)Android.OS.Build.VERSION.SdkInt)
+                .Where(p => ((int?)p.Attribute(android + "maxSdkVersion") ?? int.MaxValue) >= (int)Android.OS.Build.VERSION.SdkInt)
                 .Select(p => (string)p.Attribute(android + "name")).ToHashSet();
             appLabel = (string)manifest.Element("application").Attribute(android + "label");
             launcher = app.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
@@ -85,6 +85,13 @@ namespace StandIn
             if (kind == "Drawable" && !Directory.EnumerateFiles(Path.Combine(AppDir, "Resources", "drawable"), name + ".*").Any())
                 throw new Resources.NotFoundException("Resources/drawable has no " + name);
             return name;
+        }
+
+        // The Resource.Id value of an element's android:id ("@+id/x"), 0 without one.
+        internal int ElementId(XElement e)
+        {
+            var id = (string)e.Attribute(android + "id");
+            return id == null ? 0 : Value("Id", id.Substring(id.IndexOf('/') + 1));
         }
 
         internal XDocument Xml(string kind, string folder, int id) =>
