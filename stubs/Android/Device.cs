@@ -342,13 +342,14 @@ namespace StandIn
 
         public int RunConsole(TextReader input, TextWriter output)
         {
-            int toasts = 0, opened = 0, shared = 0;
+            int toasts = 0, opened = 0, shared = 0, ads = 0;
             void Report()
             {
                 foreach (var t in Toasts.Skip(toasts)) output.WriteLine("toast: " + t);
                 foreach (var o in Opened.Skip(opened)) output.WriteLine("opened: " + o);
                 foreach (var f in Shared.Skip(shared)) output.WriteLine("shared: " + f);
-                (toasts, opened, shared) = (Toasts.Count, Opened.Count, Shared.Count);
+                if (Ads.Count > ads) output.WriteLine("ads: " + string.Join(", ", Ads.Skip(ads)));
+                (toasts, opened, shared, ads) = (Toasts.Count, Opened.Count, Shared.Count, Ads.Count);
                 output.WriteLine(Screen());
             }
             try
