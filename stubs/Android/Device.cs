@@ -33,6 +33,7 @@ namespace StandIn
         readonly Dictionary<string, Dictionary<string, int>> values = new Dictionary<string, Dictionary<string, int>>();
         readonly Dictionary<string, Dictionary<string, string>> strings = new Dictionary<string, Dictionary<string, string>>();
         readonly HashSet<string> declared;
+        readonly HashSet<string> styles;
         readonly string appLabel;
         readonly Type launcher;
         readonly List<Activity> stack = new List<Activity>();
@@ -67,6 +68,9 @@ namespace StandIn
             declared = manifest.Elements("uses-permission")
                 .Where(p => ((int?)p.Attribute(android + "maxSdkVersion") ?? int.MaxValue) >= (int)Android.OS.Build.VERSION.SdkInt)
                 .Select(p => (string)p.Attribute(android + "name")).ToHashSet();
+            styles = Directory.EnumerateDirectories(Path.Combine(AppDir, "Resources"), "values*")
+                .SelectMany(d => Directory.EnumerateFiles(d, "*.xml")).SelectMany(f => XDocument.Load(f).Root.Elements("style"))
+                .Select(s => (string)s.Attribute("name")).ToHashSet();
             appLabel = (string)manifest.Element("application").Attribute(android + "label");
             launcher = app.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
@@ -133,9 +137,12 @@ namespace StandIn
 
         void Open(Type type, Intent intent)
         {
+            var attribute = type.GetCustomAttribute<ActivityAttribute>();
+            if (attribute?.Theme is string theme && !styles.Contains(theme.Substring(theme.IndexOf('/') + 1)))
+                throw new Resources.NotFoundException("no style " + theme);
             var activity = (Activity)Activator.CreateInstance(type);
             activity.Intent = intent;
-            activity.Title = Resolve(activity, type.GetCustomAttribute<ActivityAttribute>()?.Label ?? appLabel);
+            activity.Title = Resolve(activity, attribute?.Label ?? appLabel);
             stack.Add(activity);
             activity.Create();
             activity.Resume();
