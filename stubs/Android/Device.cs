@@ -35,6 +35,7 @@ namespace StandIn
         readonly HashSet<string> declared;
         readonly HashSet<string> styles;
         readonly string appLabel;
+        readonly string grants;
         readonly Type launcher;
         readonly List<Activity> stack = new List<Activity>();
         readonly Queue<Action> posted = new Queue<Action>();
@@ -53,7 +54,8 @@ namespace StandIn
         public HashSet<string> Granted { get; } = new HashSet<string>();
         public Activity Top => stack.LastOrDefault();
 
-        // Installs the app: a new process with the default locale, and the app's private folder.
+        // Installs the app: a new process with the default locale, the app's private folder, and
+        // the permissions granted at earlier starts.
         public Device(Assembly app)
         {
             Current = this;
@@ -73,7 +75,10 @@ namespace StandIn
                 .Select(s => (string)s.Attribute("name")).ToHashSet();
             appLabel = (string)manifest.Element("application").Attribute(android + "label");
             launcher = app.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-            Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
+            var personal = Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
+            grants = Path.Combine(Path.GetDirectoryName(personal), ".standin-granted");
+            if (File.Exists(grants))
+                Granted.UnionWith(File.ReadAllLines(grants));
         }
 
         // ---- resources ----
@@ -189,11 +194,13 @@ namespace StandIn
             Open(activity.GetType(), activity.Intent);
         });
 
-        // The user's answer to the prompt: what the manifest declares is granted, the rest denied.
+        // The user's answer to the prompt: what the manifest declares is granted, the rest denied,
+        // and the grant is kept with the installed app across starts.
         internal void RequestPermissions(Activity activity, string[] permissions, int requestCode) => Post(() =>
         {
             var results = permissions.Select(p => declared.Contains(p) ? Permission.Granted : Permission.Denied).ToArray();
             Granted.UnionWith(permissions.Where(declared.Contains));
+            File.WriteAllLines(grants, Granted);
             activity.OnRequestPermissionsResult(requestCode, permissions, results);
         });
 
