@@ -222,8 +222,9 @@ namespace Private_Secretary
                 Toast.MakeText(this, Resources.GetString(Resource.String.helpsgl9), ToastLength.Short).Show();
                 return;
             }
-            // Only empty and the literal 0 are rejected; 0.0 passes.
-            if (txt12.Text.Trim() == "" || txt12.Text.Trim()=="0")
+            // Empty, the literal 0 and text that is no number are refused before an edit deletes
+            // its old row; 0.0 passes.
+            if (txt12.Text.Trim() == "" || txt12.Text.Trim()=="0" || !decimal.TryParse(txt12.Text, out _))
             {
                 Toast.MakeText(this, Resources.GetString(Resource.String.helpsgl7), ToastLength.Short).Show();
                 return;

@@ -123,9 +123,9 @@ namespace Private_Secretary
          
         private async void Btimg2_Click(object sender, EventArgs e)
         {
-            // Only an empty field and the literal 0 are rejected; 0.0 or 00 pass and are saved as
-            // zero.
-            if (txt12.Text.Trim()=="" || txt12.Text.Trim()=="0")
+            // An empty field, the literal 0 and text that is no number in the current culture are
+            // refused before an edit deletes its old row; 0.0 or 00 pass and are saved as zero.
+            if (txt12.Text.Trim()=="" || txt12.Text.Trim()=="0" || !decimal.TryParse(txt12.Text, out _))
             {
                 Toast.MakeText(this, Resources.GetString(Resource.String.helpsgl7), ToastLength.Short).Show();
                 return;
@@ -140,7 +140,6 @@ namespace Private_Secretary
             {
                 sq.deletemktt(codekeed);
             }
-            // Throws FormatException for text that is not a number in the current culture.
             decimal monyy = Convert.ToDecimal(txt12.Text);
             // tsneefbyanat 0 writes to the mktt table and any positive value to tntheem; a
             // negative value inserts nothing.

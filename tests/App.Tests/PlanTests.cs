@@ -132,9 +132,12 @@ public class PlanTests : AppTest
         device.Item(0);
         device.HoldItem(0);
         device.Press("neutral");
-        device.Type("txt2", "0");
-        device.Tap("button1");
-        Assert.Equal(S("helpsgl7"), device.Toasts.Last());
+        foreach (var amount in new[] { "0", "1x" })
+        {
+            device.Type("txt2", amount);
+            device.Tap("button1");
+            Assert.Equal(S("helpsgl7"), device.Toasts.Last());
+        }
         device.Type("txt2", "120");
         device.Tap("button1");
         Assert.Equal("120", device.Text("txt5dds"));

@@ -60,6 +60,9 @@ public class StatementTests : AppTest
         device.Press("neutral");
         Assert.Equal(("food", "20"), (device.Text("txt1"), device.Text("txt2")));
         Assert.Contains("(x) \"" + S("aldfor") + "\"", device.Screen());
+        device.Type("txt2", "2x");
+        device.Tap("button1");
+        Assert.Equal(S("helpsgl7"), device.Toasts.Last());
         device.Type("txt2", "25");
         device.Tap("button1");
         Assert.Equal(-25m, Rows<Datahsab>("SELECT * FROM Datahsab").Single().mony);
