@@ -20,6 +20,7 @@ using AndroidX.Core.Content;
 using Android.Util;
 using Android.Graphics;
 using Android.Gms.Ads;
+using AlertDialog = Android.App.AlertDialog;
 
 namespace Private_Secretary
 {

@@ -10,6 +10,7 @@ using Xamarin.Essentials;
 using System.IO;
 using SQLite;
 using Android.Gms.Ads;
+using AlertDialog = Android.App.AlertDialog;
 
 namespace Private_Secretary
 {

@@ -17,6 +17,7 @@ using System.IO;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using static Private_Secretary.filesmkttview;
+using AlertDialog = Android.App.AlertDialog;
 
 namespace Private_Secretary
 {

@@ -15,6 +15,7 @@ using SQLite;
 using Android.Gms.Ads;
 using System.Diagnostics;
 using Android.Net;
+using AlertDialog = Android.App.AlertDialog;
 
 namespace Private_Secretary
 {
