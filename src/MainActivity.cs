@@ -303,8 +303,7 @@ namespace Private_Secretary
                             try
                             {
 
-                                CopyDBToSdcard(namedatabackub + ".db3");
-                                if (File.Exists(dbPath1 + "" + "sglbukupdata.db3"))
+                                if (CopyDBToSdcard(namedatabackub + ".db3") && File.Exists(dbPath1 + "" + "sglbukupdata.db3"))
                                 {
                                     sq.Insert199(namedatabackub);
                                 }
@@ -634,7 +633,7 @@ namespace Private_Secretary
 
 
 
-        public void CopyDBToSdcard(string dbName)
+        public bool CopyDBToSdcard(string dbName)
         {
             try
             {
@@ -659,6 +658,7 @@ namespace Private_Secretary
                     {
                         File.Copy(fulldbPath, dbPath222, true);
                         Toast.MakeText(this, Resource.String.ysnekh, ToastLength.Long).Show();
+                        return true;
                     }
                 }
             }
@@ -666,7 +666,7 @@ namespace Private_Secretary
             {
                 Toast.MakeText(this, Resources.GetString(Resource.String.lmtsfhltsfhh), ToastLength.Long).Show();
             }
-
+            return false;
         }
 
 
