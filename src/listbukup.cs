@@ -153,8 +153,8 @@ namespace Private_Secretary
 
                 try
                 {
-                    
-                    var db11 = new SQLiteConnection(backupfile, true);
+                    strpassold = "";
+                    using var db11 = new SQLiteConnection(backupfile, true);
                     List<SqliteDB.userapp> stockk1 = db11.Query<SqliteDB.userapp>("SELECT * FROM userapp");
 
                     foreach (var s11 in stockk1)
@@ -345,7 +345,7 @@ namespace Private_Secretary
         {
             try
             {
-                var db1 = new SQLiteConnection(dbPath1 + "sglbukupdata.db3", true);
+                using var db1 = new SQLiteConnection(dbPath1 + "sglbukupdata.db3", true);
                 List<SqliteDB.sglbukup> stockk = db1.Query<SqliteDB.sglbukup>("SELECT * FROM sglbukup");
                 tableItems = new List<TableItem>();
                 i = 0;
