@@ -286,7 +286,8 @@ namespace Private_Secretary
         }
         /// <summary>
         /// Copies path1 into Download/&lt;appname&gt;/image under a time-based name and points
-        /// txtv1 at it. IO errors only show a toast.
+        /// txtv1 at the copy once it is written. IO errors only show a toast, and txtv1 keeps the
+        /// picked path.
         /// </summary>
         private async Task CopyimageToSdcard()
         {
@@ -313,18 +314,19 @@ namespace Private_Secretary
                 // both start with 112 before the year.
                 string namefile = DateTime.Now.Day.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString() + formattedTimeSpan.ToString() + ".png";
 
-                txtv1.Text = Subdir + "/" + namefile;
+                string copy = Subdir + "/" + namefile;
                 // Skips copying a file onto itself. An existing destination is removed before the
                 // overwrite copy.
-                if (txtv1.Text.Trim() != path1.Trim())
+                if (copy != path1.Trim())
                 {
                     if (System.IO.File.Exists(path1.Trim()))
                     {
-                        if (System.IO.File.Exists(txtv1.Text))
+                        if (System.IO.File.Exists(copy))
                         {
-                            System.IO.File.Delete(txtv1.Text);
+                            System.IO.File.Delete(copy);
                         }
-                        System.IO.File.Copy(path1.Trim(), txtv1.Text.Trim(), true);
+                        System.IO.File.Copy(path1.Trim(), copy, true);
+                        txtv1.Text = copy;
                     }
 
                 }
