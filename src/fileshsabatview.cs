@@ -645,7 +645,7 @@ System.Environment.SpecialFolder.Personal),
             sum = 0;
             int image1 = 0;
             string alhalh = "";
-            var db = new SQLiteConnection(dbPath, true);
+            using var db = new SQLiteConnection(dbPath, true);
             var listd = db.Query<SqliteDB.Filehsab>("SELECT * FROM Filehsab");
 
 
@@ -655,8 +655,8 @@ System.Environment.SpecialFolder.Personal),
             textfile = new string[listd.Count];
 
 
-            // With no accounts the header text is left as it was, and the adapter is given an
-            // empty list.
+            // With no accounts the header text is emptied, and the adapter is given an empty list.
+            tV1.Text = "";
             if (listd.Count > 0)
             {
 
@@ -789,13 +789,13 @@ System.Environment.SpecialFolder.Personal),
                 TimeSpan ts = DateTime.Now - DateTime.Today;
                 string qwena = string.Format(CultureInfo.CurrentCulture, "{0}d{1}h{2}m{3}s", ts.Days, ts.Hours, ts.Minutes, ts.Seconds);
                 pathfilename = System.IO.Path.Combine(newPath, qwena + ".txt");
-                StreamWriter writer = new StreamWriter(pathfilename);
+                using StreamWriter writer = new StreamWriter(pathfilename);
 
                 decimal su;
                 su = 0;
                 decimal sum;
                 sum = 0;
-                var db = new SQLiteConnection(dbPath, true);
+                using var db = new SQLiteConnection(dbPath, true);
                 var listd = db.Query<SqliteDB.Filehsab>("SELECT * FROM Filehsab");
 
                 // The rows that thdeethlist put on screen are left as they are, so a click after

@@ -343,7 +343,7 @@ namespace Private_Secretary
         {
             decimal mablgklmlf = 0;
             decimal mablgklmaby = 0;
-            var synd1 = new SQLiteConnection(dbPath, true);
+            using var synd1 = new SQLiteConnection(dbPath, true);
             var lstssda =
                 synd1.Query<SqliteDB.Filemktt>("SELECT * FROM Filemktt");
             tableItems = new List<TableItem>();
@@ -352,7 +352,8 @@ namespace Private_Secretary
             // stale slot.
             codefile = new int[lstssda.Count];
             textfile = new string[lstssda.Count];
-            // With no accounts the list is emptied, but tV1 keeps whatever text it had.
+            // With no accounts the list and the total are emptied.
+            tV1.Text = "";
             if (lstssda.Count > 0)
             {
                 foreach (var item in lstssda)
@@ -405,11 +406,11 @@ namespace Private_Secretary
                 var timespan = (DateTime.Now - DateTime.Today);
                 var result = string.Format(CultureInfo.CurrentCulture, "{0}d{1}h{2}m{3}s", timespan.Days, timespan.Hours, timespan.Minutes, timespan.Seconds);
                 pathfilename = System.IO.Path.Combine(sourcefolder,result + ".txt");
-                StreamWriter fileimortdata = new StreamWriter(pathfilename);
+                using StreamWriter fileimortdata = new StreamWriter(pathfilename);
                 decimal mablgklmlf = 0;
                 decimal mablgklmaby = 0;
 
-                var synd1 = new SQLiteConnection(dbPath, true);
+                using var synd1 = new SQLiteConnection(dbPath, true);
                 var lstssda =
                     synd1.Query<SqliteDB.Filemktt>("SELECT * FROM Filemktt");
                 if (lstssda.Count > 0)
