@@ -465,11 +465,11 @@ namespace Private_Secretary
             noakeed = new int[table.Count];
             pathpic = new string[table.Count];
             int selfcolor = 0;
-            // With no rows only the balance text is cleared. The header, the income and outgoing
-            // labels and the balance colour keep whatever the previous refresh set.
+            // With no rows the balance, income and outgoing texts are cleared. The header and the
+            // balance colour keep whatever the previous refresh set.
             if (table.Count <= 0)
             {
-                txtv5.Text = "";
+                txtv5.Text = txtv6.Text = txtv7.Text = "";
             }
             if (table.Count > 0)
             {
@@ -711,7 +711,7 @@ namespace Private_Secretary
             int selfcolor = 0;
             if (table.Count <= 0)
             {
-                txtv5.Text = "";
+                txtv5.Text = txtv6.Text = txtv7.Text = "";
             }
             if (table.Count > 0)
             {

@@ -441,10 +441,9 @@ namespace Private_Secretary
             monyy = new string[lidt.Count];
             biann = new string[lidt.Count];
             codekeed = new int[lidt.Count];
-            // With no rows only the net is cleared. The header, income and expense keep the text
-            // from the previous load.
+            // With no rows the net, income and expense are cleared; the header keeps the account.
             if (lidt.Count <= 0)
-                txtv5.Text = "";
+                txtv5.Text = txtv6.Text = txtv7.Text = "";
             if (lidt.Count > 0)
             {
                 foreach (var c in lidt)
@@ -510,7 +509,7 @@ namespace Private_Secretary
             biann = new string[lidt.Count];
             codekeed = new int[lidt.Count];
             if (lidt.Count <= 0)
-                txtv5.Text = "";
+                txtv5.Text = txtv6.Text = txtv7.Text = "";
             if (lidt.Count > 0)
             {
                 foreach (var c in lidt)
