@@ -68,39 +68,38 @@ namespace Private_Secretary
         {
             try
             {
-                string str = "";
+                string strlang = "";
                 // The checks run in a fixed order and a later match overwrites an earlier one. If
                 // both en.txt and ar.txt exist, "ar" wins, and hi.txt beats every other file.
                 if (System.IO.File.Exists(en))
                 {
-                    str = "en";
+                    strlang = "en";
                 }
                 if (System.IO.File.Exists(fr))
                 {
-                    str = "fr";
+                    strlang = "fr";
                 }
                 if (System.IO.File.Exists(ar))
                 {
-                    str = "ar";
+                    strlang = "ar";
                 }
                 if (System.IO.File.Exists(de))
                 {
-                    str = "de";
+                    strlang = "de";
                 }
                 if (System.IO.File.Exists(ur))
                 {
-                    str = "ur";
+                    strlang = "ur";
                 }
                 if (System.IO.File.Exists(hi))
                 {
-                    str = "hi";
+                    strlang = "hi";
                 }
                 // With no language file the device locale is left unchanged.
-                if (str != "")
+                if (strlang != "")
                 {
                     // The country is always "GB", whichever language file is found.
-                    Java.Util.Locale ab = new Java.Util.Locale(str, "GB");
-                    Java.Util.Locale.Default = ab;
+                    Java.Util.Locale.Default = new Java.Util.Locale(strlang, "GB");
                     Resources.Configuration.Locale = Java.Util.Locale.Default;
                     Resources.UpdateConfiguration(Resources.Configuration, Resources.DisplayMetrics);
                 }

@@ -61,36 +61,36 @@ namespace Private_Secretary
             ShowInterstitial4();
             try
             {
-                string latf = "";
+                string strlang = "";
                 if (File.Exists(en))
                 {
-                    latf = "en";
+                    strlang = "en";
                 }
                 if (File.Exists(fr))
                 {
-                    latf = "fr";
+                    strlang = "fr";
                 }
                 if (File.Exists(ar))
                 {
-                    latf = "ar";
+                    strlang = "ar";
                 }
                 if (File.Exists(de))
                 {
-                    latf = "de";
+                    strlang = "de";
                 }
                 if (File.Exists(ur))
                 {
-                    latf = "ur";
+                    strlang = "ur";
                 }
                 if (File.Exists(hi))
                 {
-                    latf = "hi";
+                    strlang = "hi";
                 }
 
-                if (latf != "")
+                if (strlang != "")
                 {
 
-                    Java.Util.Locale.Default = new Java.Util.Locale(latf, "GB");
+                    Java.Util.Locale.Default = new Java.Util.Locale(strlang, "GB");
 
                     Resources.Configuration.Locale = Java.Util.Locale.Default;
                     Resources.UpdateConfiguration(Resources.Configuration, Resources.DisplayMetrics);

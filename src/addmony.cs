@@ -56,38 +56,38 @@ namespace Private_Secretary
             {
                 // The last existing marker file wins, so hi has top precedence over ur, de, ar, fr
                 // and en.
-                string destinationF = "";
+                string strlang = "";
                 if (File.Exists(en))
                 {
-                    destinationF = "en";
+                    strlang = "en";
                 }
                 if (File.Exists(fr))
                 {
-                    destinationF = "fr";
+                    strlang = "fr";
                 }
                 if (File.Exists(ar))
                 {
-                    destinationF = "ar";
+                    strlang = "ar";
                 }
                 if (File.Exists(de))
                 {
-                    destinationF = "de";
+                    strlang = "de";
                 }
 
                 if (File.Exists(ur))
                 {
-                    destinationF = "ur";
+                    strlang = "ur";
                 }
                 if (File.Exists(hi))
                 {
-                    destinationF = "hi";
+                    strlang = "hi";
                 }
 
                 // Applied before inflating the layout so resources use that language.
-                if (destinationF != "")
+                if (strlang != "")
                    
                 {
-                    Java.Util.Locale.Default = new Java.Util.Locale(destinationF, "GB");
+                    Java.Util.Locale.Default = new Java.Util.Locale(strlang, "GB");
                     Resources.Configuration.Locale = Java.Util.Locale.Default;
                     Resources.UpdateConfiguration(Resources.Configuration, Resources.DisplayMetrics);
                 }

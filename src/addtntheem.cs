@@ -48,40 +48,40 @@ namespace Private_Secretary
             {
                 // Each later marker file overrides an earlier one, so when several exist the order
                 // here sets precedence: hi beats ur, de, ar, fr and en.
-                string destinationF = "";
+                string strlang = "";
                 if (File.Exists(en))
                 {
-                    destinationF = "en";
+                    strlang = "en";
                 }
                 if (File.Exists(fr))
                 {
-                    destinationF = "fr";
+                    strlang = "fr";
                 }
                 if (File.Exists(ar))
                 {
-                    destinationF = "ar";
+                    strlang = "ar";
                 }
                 if (File.Exists(de))
                 {
-                    destinationF = "de";
+                    strlang = "de";
                 }
 
                 if (File.Exists(ur))
                 {
-                    destinationF = "ur";
+                    strlang = "ur";
                 }
                 if (File.Exists(hi))
                 {
-                    destinationF = "hi";
+                    strlang = "hi";
                 }
 
                 // Applied before base.OnCreate and SetContentView so layout and strings load in
                 // the chosen language. With no marker file, or on any failure, the device language
                 // stays.
-                if (destinationF != "")
+                if (strlang != "")
 
                 {
-                    Java.Util.Locale.Default = new Java.Util.Locale(destinationF, "GB");
+                    Java.Util.Locale.Default = new Java.Util.Locale(strlang, "GB");
                     Resources.Configuration.Locale = Java.Util.Locale.Default;
                     Resources.UpdateConfiguration(Resources.Configuration, Resources.DisplayMetrics);
                 }

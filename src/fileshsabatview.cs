@@ -84,38 +84,38 @@ System.Environment.SpecialFolder.Personal),
             {
                 // When several language files exist, the later checks win, so the order goes en,
                 // fr, ar, de, ur, hi, with hi taking priority.
-                String lg = "";
+                String strlang = "";
                 if (System.IO.File.Exists(en))
                 {
-                    lg = "en";
+                    strlang = "en";
                 }
                 if (System.IO.File.Exists(fr))
                 {
-                    lg = "fr";
+                    strlang = "fr";
                 }
                 if (System.IO.File.Exists(ar))
                 {
-                    lg = "ar";
+                    strlang = "ar";
                 }
 
                 if (System.IO.File.Exists(de))
                 {
-                    lg = "de";
+                    strlang = "de";
                 }
                 if (System.IO.File.Exists(ur))
                 {
-                    lg = "ur";
+                    strlang = "ur";
                 }
                 if (System.IO.File.Exists(hi))
                 {
-                    lg = "hi";
+                    strlang = "hi";
                 }
-                if (lg != "")
+                if (strlang != "")
                 {
 
                     // The country is always "GB", whatever the language. This must run before
                     // SetContentView so the layout and strings load in the chosen locale.
-                    Java.Util.Locale.Default = new Java.Util.Locale(lg, "GB");
+                    Java.Util.Locale.Default = new Java.Util.Locale(strlang, "GB");
 
                     Resources.Configuration.Locale = Java.Util.Locale.Default;
                     Resources.UpdateConfiguration(Resources.Configuration, Resources.DisplayMetrics);

@@ -102,29 +102,29 @@ namespace Private_Secretary
             ShowInterstitial4();
             try
             {
-                string siuytghjd = "";
+                string strlang = "";
                 // Later checks override earlier ones, so if several language files exist the last
                 // one found wins. For example, with both en.txt and hi.txt present the result is
                 // "hi".
                 if (System.IO.File.Exists(en))
-                { siuytghjd = "en"; }
+                { strlang = "en"; }
                 if (System.IO.File.Exists(fr))
-                { siuytghjd = "fr"; }
+                { strlang = "fr"; }
                 if (System.IO.File.Exists(ar))
-                { siuytghjd = "ar"; }
+                { strlang = "ar"; }
                 if (System.IO.File.Exists(de))
-                { siuytghjd = "de"; }
+                { strlang = "de"; }
                 if (System.IO.File.Exists(ur))
-                { siuytghjd = "ur"; }
+                { strlang = "ur"; }
                 if (System.IO.File.Exists(hi))
-                { siuytghjd = "hi"; }
+                { strlang = "hi"; }
                 // With no language file the device locale is kept. Any failure here is ignored and
                 // the activity opens in the default language.
-                if (siuytghjd != "")
+                if (strlang != "")
                 {
                     // This is set before base.OnCreate and SetContentView so that the layout and
                     // strings inflate in the chosen language.
-                    Java.Util.Locale.Default = new Java.Util.Locale(siuytghjd, "GB");
+                    Java.Util.Locale.Default = new Java.Util.Locale(strlang, "GB");
                     Resources.Configuration.Locale = Java.Util.Locale.Default; Resources.UpdateConfiguration(Resources.Configuration, Resources.DisplayMetrics);
                 }
             }

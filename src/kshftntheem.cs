@@ -74,25 +74,25 @@ namespace Private_Secretary
             {
                 // Every marker file is checked in turn, so when several exist the last match wins.
                 // If both en.txt and hi.txt exist, "hi" is used.
-                string themm = "";
+                string strlang = "";
                 if (File.Exists(en))
-                    themm = "en";
+                    strlang = "en";
                 if (File.Exists(fr))
-                    themm = "fr";
+                    strlang = "fr";
                 if (File.Exists(ar))
-                    themm = "ar";
+                    strlang = "ar";
                 if (File.Exists(de))
-                    themm = "de";
+                    strlang = "de";
                 if (File.Exists(ur))
-                    themm = "ur";
+                    strlang = "ur";
                 if (File.Exists(hi))
-                    themm = "hi";
-                if (themm != "")
+                    strlang = "hi";
+                if (strlang != "")
                 {
                     // The locale is set before base.OnCreate and SetContentView so that the layout
                     // and every later GetString use the chosen language. Any failure here leaves
                     // the device locale in place.
-                    Java.Util.Locale.Default = new Java.Util.Locale(themm, "GB");
+                    Java.Util.Locale.Default = new Java.Util.Locale(strlang, "GB");
                     Resources.Configuration.Locale = Java.Util.Locale.Default;
                     Resources.UpdateConfiguration(Resources.Configuration, Resources.DisplayMetrics);
                 }

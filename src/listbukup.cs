@@ -48,36 +48,36 @@ namespace Private_Secretary
             {
 
 
-                String nomll = "";
+                String strlang = "";
                 if (File.Exists(en))
                 {
-                    nomll = "en";
+                    strlang = "en";
                 }
                 if (File.Exists(fr))
                 {
-                    nomll = "fr";
+                    strlang = "fr";
                 }
                 if (File.Exists(ar))
                 {
-                    nomll = "ar";
+                    strlang = "ar";
                 }
                 if (File.Exists(de))
                 {
-                    nomll = "de";
+                    strlang = "de";
                 }
                 if (File.Exists(ur))
                 {
-                    nomll = "ur";
+                    strlang = "ur";
                 }
                 if (File.Exists(hi))
                 {
-                    nomll = "hi";
+                    strlang = "hi";
                 }
 
 
-                if (nomll != "")
+                if (strlang != "")
                 {
-                    Java.Util.Locale.Default = new Java.Util.Locale(nomll, "GB");
+                    Java.Util.Locale.Default = new Java.Util.Locale(strlang, "GB");
                     this.Resources.Configuration.Locale = Java.Util.Locale.Default;
                     this.Resources.UpdateConfiguration(this.Resources.Configuration, this.Resources.DisplayMetrics);
                 }
