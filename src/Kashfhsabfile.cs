@@ -956,18 +956,18 @@ namespace Private_Secretary
         /// </summary>
         async Task scanslahyh()
         {
-            if ((int)Build.VERSION.SdkInt < 23)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.M)
             {
                 slhetfile = true;
                 return;
             }
             //اذا كان اصدار الاندرويد يعمل بالاذن وكان الاذن مفعل
-            if ((int)Build.VERSION.SdkInt <= 32 && ContextCompat.CheckSelfPermission(this, Manifest.Permission.WriteExternalStorage) == (int)Permission.Granted)
+            if (Build.VERSION.SdkInt <= BuildVersionCodes.SV2 && ContextCompat.CheckSelfPermission(this, Manifest.Permission.WriteExternalStorage) == Permission.Granted)
             {
                 slhetfile = true;
                 return;
             }
-            if ((int)Build.VERSION.SdkInt > 32 && ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadMediaImages) == (int)Permission.Granted)
+            if (Build.VERSION.SdkInt > BuildVersionCodes.SV2 && ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadMediaImages) == Permission.Granted)
             {
                 slhetfile = true;
                 return;
@@ -975,9 +975,9 @@ namespace Private_Secretary
             //اذا كان اصدار الاندرويد يعمل بالاذن وكان الاذن غير مفعل
             try
             {
-                if ((int)ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadMediaImages) != (int)Permission.Granted)
+                if (ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadMediaImages) != Permission.Granted)
                 {
-                    if ((int)Build.VERSION.SdkInt > 32)
+                    if (Build.VERSION.SdkInt > BuildVersionCodes.SV2)
                     {
                         // Request code 101 must match the value checked in
                         // OnRequestPermissionsResult.

@@ -672,15 +672,12 @@ namespace Private_Secretary
 
         private async Task scanslahyh()
         {
-            int v = (int)Build.VERSION.SdkInt;
-
-            if (v < 23)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.M)
             {
                 slaheyh = true;
                 return;
             }
-            int v1 = (int)Build.VERSION.SdkInt;
-            if (v1 <= 32)
+            if (Build.VERSION.SdkInt <= BuildVersionCodes.SV2)
             {
 
                 if (ContextCompat.CheckSelfPermission(this, Manifest.Permission.WriteExternalStorage) == Permission.Granted)
@@ -689,8 +686,7 @@ namespace Private_Secretary
                     return;
                 }
             }
-            int v11 = (int)Build.VERSION.SdkInt;
-            if (v11 > 32)
+            if (Build.VERSION.SdkInt > BuildVersionCodes.SV2)
             {
                 if (ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadMediaImages) == Permission.Granted)
                 {
@@ -703,8 +699,7 @@ namespace Private_Secretary
             {
                 if (ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadMediaImages) != Permission.Granted)
                 {
-                    int v2 = (int)Build.VERSION.SdkInt;
-                    if (v2 > 32)
+                    if (Build.VERSION.SdkInt > BuildVersionCodes.SV2)
                     {
                         ActivityCompat.RequestPermissions(Xamarin.Essentials.Platform.CurrentActivity, new[] { Manifest.Permission.ReadMediaImages }, 101);
                         return;

@@ -416,29 +416,29 @@ namespace Private_Secretary
         /// </summary>
         private async Task scanslahyh()
         {
-            if ((int)Android.OS.Build.VERSION.SdkInt < 23)
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.M)
             {
                 slaheyh = true;
                 return;
             }
             // Up to API 32 the storage write permission gives access; from API 33
             // READ_MEDIA_IMAGES is needed.
-            if ((int)Android.OS.Build.VERSION.SdkInt <= 32 && (int)AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.WriteExternalStorage) == (int)Android.Content.PM.Permission.Granted)
+            if (Android.OS.Build.VERSION.SdkInt <= BuildVersionCodes.SV2 && AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.WriteExternalStorage) == Android.Content.PM.Permission.Granted)
             {
                 slaheyh = true;
                 return;
             }
-            if ((int)Android.OS.Build.VERSION.SdkInt >32 && (int)AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) == (int)Android.Content.PM.Permission.Granted)
+            if (Android.OS.Build.VERSION.SdkInt > BuildVersionCodes.SV2 && AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) == Android.Content.PM.Permission.Granted)
             {
                 slaheyh = true;
                 return;
             }
             try
             {
-                if ((int)AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) != (int)Android.Content.PM.Permission.Granted)
+                if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) != Android.Content.PM.Permission.Granted)
                 {
                    
-                    if ((int)Android.OS.Build.VERSION.SdkInt > 32)
+                    if (Android.OS.Build.VERSION.SdkInt > BuildVersionCodes.SV2)
                     {
                         // Request code 101 must match the check in OnRequestPermissionsResult.
                         AndroidX.Core.App.ActivityCompat.RequestPermissions(Platform.CurrentActivity, new string[] { Android.Manifest.Permission.ReadMediaImages, }, 101);

@@ -916,13 +916,13 @@ System.Environment.SpecialFolder.Personal),
             // API 23 to 32 checks WRITE_EXTERNAL_STORAGE, API 33 and later checks
             // READ_MEDIA_IMAGES. Each early return leaves slhetfile true for the life of this
             // activity.
-            if ((int)Build.VERSION.SdkInt <= 32 && ContextCompat.CheckSelfPermission(this, Manifest.Permission.WriteExternalStorage) == (int)Permission.Granted)
+            if (Build.VERSION.SdkInt <= BuildVersionCodes.SV2 && ContextCompat.CheckSelfPermission(this, Manifest.Permission.WriteExternalStorage) == Permission.Granted)
             {
                 slhetfile = true;
                 return;
 
             }
-            if ((int)Build.VERSION.SdkInt > 32 && ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadMediaImages) == (int)Permission.Granted)
+            if (Build.VERSION.SdkInt > BuildVersionCodes.SV2 && ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadMediaImages) == Permission.Granted)
             {
 
                 slhetfile = true;
@@ -932,9 +932,9 @@ System.Environment.SpecialFolder.Personal),
             {
                 // The request is sent with code 101. OnRequestPermissionsResult sets slhetfile
                 // only when that request is granted.
-                if (ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadMediaImages) != (int)Permission.Granted)
+                if (ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadMediaImages) != Permission.Granted)
                 {
-                    if ((int)Build.VERSION.SdkInt > 32)
+                    if (Build.VERSION.SdkInt > BuildVersionCodes.SV2)
                     {
                         ActivityCompat.RequestPermissions(Xamarin.Essentials.Platform.CurrentActivity, new string[] { Manifest.Permission.ReadMediaImages }, 101);
                     }

@@ -455,24 +455,24 @@ namespace Private_Secretary
         async Task scanslahyh()
         {
             // Below API 23 storage permission is granted at install, so there is nothing to check.
-            if (((int)Build.VERSION.SdkInt) < 23)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.M)
             {
                 slhetfile = true;
                 return;
             }
             // API 32 and below use WriteExternalStorage. Newer versions check ReadMediaImages
             // instead, and the request below follows the same split.
-            if (((int)Build.VERSION.SdkInt) <= 32)
+            if (Build.VERSION.SdkInt <= BuildVersionCodes.SV2)
             {
-                if (ContextCompat.CheckSelfPermission(this, global::Android.Manifest.Permission.WriteExternalStorage) == (Permission.Granted))
+                if (ContextCompat.CheckSelfPermission(this, global::Android.Manifest.Permission.WriteExternalStorage) == Permission.Granted)
                 {
                     slhetfile = true;
                     return ;
                 }
             }
-            if (((int)Build.VERSION.SdkInt) > 32)
+            if (Build.VERSION.SdkInt > BuildVersionCodes.SV2)
             {
-                if (ContextCompat.CheckSelfPermission(this, global::Android.Manifest.Permission.ReadMediaImages) == (Permission.Granted))
+                if (ContextCompat.CheckSelfPermission(this, global::Android.Manifest.Permission.ReadMediaImages) == Permission.Granted)
                 {
                     slhetfile = true;
                     return;
@@ -480,9 +480,9 @@ namespace Private_Secretary
             }
             try
             {
-                if (ContextCompat.CheckSelfPermission(this, global::Android.Manifest.Permission.ReadMediaImages) != (Permission.Granted))
+                if (ContextCompat.CheckSelfPermission(this, global::Android.Manifest.Permission.ReadMediaImages) != Permission.Granted)
                 {
-                    if (((int)Build.VERSION.SdkInt) > 32)
+                    if (Build.VERSION.SdkInt > BuildVersionCodes.SV2)
                     {
                         // Request code 101 must match the case handled in
                         // OnRequestPermissionsResult.
@@ -507,7 +507,7 @@ namespace Private_Secretary
                     // An empty result means the request was interrupted. A denial or an empty
                     // result returns without passing the result on to Essentials or the base
                     // class.
-                    if (grantResults.Length == 0 || grantResults[0] != (Permission.Granted))
+                    if (grantResults.Length == 0 || grantResults[0] != Permission.Granted)
                     {
                         return;
                     }

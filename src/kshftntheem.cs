@@ -675,19 +675,19 @@ namespace Private_Secretary
         /// </summary>
         private async Task scanslahyh()
         {
-            if ((int)Android.OS.Build.VERSION.SdkInt < 23)
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.M)
             {
                 slhetfile = true;
                 return;
             }
-            if ((int)Android.OS.Build.VERSION.SdkInt <= 32)
-                if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.WriteExternalStorage) == (int)Android.Content.PM.Permission.Granted)
+            if (Android.OS.Build.VERSION.SdkInt <= BuildVersionCodes.SV2)
+                if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.WriteExternalStorage) == Android.Content.PM.Permission.Granted)
                 {
                     slhetfile = true;
                     return;
                 }
-            if ((int)Android.OS.Build.VERSION.SdkInt > 32)
-                if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) == (int)Android.Content.PM.Permission.Granted)
+            if (Android.OS.Build.VERSION.SdkInt > BuildVersionCodes.SV2)
+                if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) == Android.Content.PM.Permission.Granted)
                 {
                     slhetfile = true;
                     return;
@@ -697,9 +697,9 @@ namespace Private_Secretary
             // OnRequestPermissionsResult, so slhetfile is still false when this returns.
             try
             {
-                if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) != (int)Android.Content.PM.Permission.Granted)
+                if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) != Android.Content.PM.Permission.Granted)
                 {
-                    if ((int)Android.OS.Build.VERSION.SdkInt > 32)
+                    if (Android.OS.Build.VERSION.SdkInt > BuildVersionCodes.SV2)
                         AndroidX.Core.App.ActivityCompat.RequestPermissions(Xamarin.Essentials.Platform.CurrentActivity, new string[] { Manifest.Permission.ReadMediaImages }, 101);
                     else
                         AndroidX.Core.App.ActivityCompat.RequestPermissions(Xamarin.Essentials.Platform.CurrentActivity, new string[] { Manifest.Permission.WriteExternalStorage }, 101);

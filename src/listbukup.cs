@@ -262,23 +262,23 @@ namespace Private_Secretary
         {
 
 
-            if ((int)Android.OS.Build.VERSION.SdkInt < 23)
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.M)
             {
                 slaheyh = true;
                 return;
             }
-            else if ((int)Android.OS.Build.VERSION.SdkInt <= 32)
+            else if (Android.OS.Build.VERSION.SdkInt <= BuildVersionCodes.SV2)
             {
-                if ((int)AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.WriteExternalStorage) == (int)Android.Content.PM.Permission.Granted)
+                if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.WriteExternalStorage) == Android.Content.PM.Permission.Granted)
                 {
                   
                     slaheyh = true;
                     return;
                 }
             }
-            else if ((int)Android.OS.Build.VERSION.SdkInt > 32)
+            else if (Android.OS.Build.VERSION.SdkInt > BuildVersionCodes.SV2)
             {
-                if ((int)AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) == (int)Android.Content.PM.Permission.Granted)
+                if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) == Android.Content.PM.Permission.Granted)
                 {
                   
                     slaheyh = true;
@@ -290,9 +290,9 @@ namespace Private_Secretary
             {
 
 
-                if ((int)AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) != (int)Android.Content.PM.Permission.Granted)
+                if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadMediaImages) != Android.Content.PM.Permission.Granted)
                 {
-                    if ((int)Android.OS.Build.VERSION.SdkInt > 32)
+                    if (Android.OS.Build.VERSION.SdkInt > BuildVersionCodes.SV2)
                         {
                         AndroidX.Core.App.ActivityCompat.RequestPermissions(Xamarin.Essentials.Platform.CurrentActivity, new string[] { Android.Manifest.Permission.ReadMediaImages }, 101);
                       

@@ -20,7 +20,7 @@ namespace Android.OS
 {
     public class Bundle { }
 
-    public enum BuildVersionCodes { M = 23, Tiramisu = 33 }
+    public enum BuildVersionCodes { M = 23, SV2 = 32, Tiramisu = 33 }
 
     public static class Build
     {
