@@ -361,12 +361,10 @@ namespace Private_Secretary
 
         void ListV1_ItemLongClick(object sender, Android.Widget.AdapterView.ItemLongClickEventArgs e)
         {
-            var listView = sender as Android.Widget.ListView;
 
             // Position indexes tableItems and the parallel arrays. Both are filled in the same
             // order with the same counter, so a list row always maps to its own codekeed, monyy,
             // biann, datee1 and pathpic entry.
-            TableItem item = tableItems[e.Position];
             Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(this);
             alert.SetTitle(Resource.String.delete);
             alert.SetIcon(Resource.Drawable.max);

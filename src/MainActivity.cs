@@ -119,8 +119,7 @@ namespace Private_Secretary
                 sq.Insert1(Resources.GetString(Resource.String.alslaaa), "");
                 sq.Insert1(Resources.GetString(Resource.String.alaghlab), "");
 
-                var assetsF = Assets;
-                using (Stream input = assetsF.Open("addhsabat.txt"))
+                using (Stream input = Assets.Open("addhsabat.txt"))
                 using (FileStream output = File.Create(addhsabat))
                     input.CopyTo(output);
 
@@ -199,8 +198,6 @@ namespace Private_Secretary
 
         void OnListItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var listView = sender as ListView;
-            var t = tableItems[e.Position];
 
             if (e.Position == 0)
             {
@@ -280,7 +277,7 @@ namespace Private_Secretary
                     TimeSpan timeWithDays = DateTime.Now - DateTime.Today;
 
                     var textm = string.Format(CultureInfo.CurrentCulture, "{0}d{1}h{2}m{3}s", timeWithDays.Days, timeWithDays.Hours, timeWithDays.Minutes, timeWithDays.Seconds);
-                    namedatabackub = DateTime.Now.Date.Day.ToString() + DateTime.Now.Date.Month.ToString() + DateTime.Now.Date.Year.ToString() + textm.ToString();
+                    namedatabackub = DateTime.Now.Date.Day.ToString() + DateTime.Now.Date.Month.ToString() + DateTime.Now.Date.Year.ToString() + textm;
                     EditText edittext;
 
                     edittext = new EditText(this);
@@ -294,7 +291,7 @@ namespace Private_Secretary
                     dialog.SetPositiveButton(Resource.String.m5tsr, async delegate
                     {
 
-                        namedatabackub = edittext.Text.ToString();
+                        namedatabackub = edittext.Text;
 
 
                         await scanslahyh();
@@ -303,7 +300,7 @@ namespace Private_Secretary
                             try
                             {
 
-                                if (CopyDBToSdcard(namedatabackub + ".db3") && File.Exists(dbPath1 + "" + "sglbukupdata.db3"))
+                                if (CopyDBToSdcard(namedatabackub + ".db3") && File.Exists(dbPath1 + "sglbukupdata.db3"))
                                 {
                                     sq.Insert199(namedatabackub);
                                 }
@@ -384,8 +381,7 @@ namespace Private_Secretary
                             File.Delete(de);
                             File.Delete(ur);
                             File.Delete(hi);
-                            var assetsF = Assets;
-                            using (Stream input = assetsF.Open("langfile.txt"))
+                            using (Stream input = Assets.Open("langfile.txt"))
                             using (FileStream output = File.Create(en))
                                 input.CopyTo(output);
                         }
@@ -422,8 +418,7 @@ namespace Private_Secretary
                             File.Delete(de);
                             File.Delete(ur);
                             File.Delete(hi);
-                            var assetsF = Assets;
-                            using (Stream input = assetsF.Open("langfile.txt"))
+                            using (Stream input = Assets.Open("langfile.txt"))
                             using (FileStream output = File.Create(fr))
                                 input.CopyTo(output);
                         }
@@ -458,8 +453,7 @@ namespace Private_Secretary
                             File.Delete(de);
                             File.Delete(ur);
                             File.Delete(hi);
-                            var assetsF = Assets;
-                            using (Stream input = assetsF.Open("langfile.txt"))
+                            using (Stream input = Assets.Open("langfile.txt"))
                             using (FileStream output = File.Create(ar))
                                 input.CopyTo(output);
                         }
@@ -492,8 +486,7 @@ namespace Private_Secretary
                             File.Delete(fr);
                             File.Delete(ur);
                             File.Delete(hi);
-                            var assetsF = Assets;
-                            using (Stream input = assetsF.Open("langfile.txt"))
+                            using (Stream input = Assets.Open("langfile.txt"))
                             using (FileStream output = File.Create(de))
                                 input.CopyTo(output);
                         }
@@ -525,8 +518,7 @@ namespace Private_Secretary
                             File.Delete(de);
                             File.Delete(fr);
                             File.Delete(hi);
-                            var assetsF = Assets;
-                            using (Stream input = assetsF.Open("langfile.txt"))
+                            using (Stream input = Assets.Open("langfile.txt"))
                             using (FileStream output = File.Create(ur))
                                 input.CopyTo(output);
                         }
@@ -557,8 +549,7 @@ namespace Private_Secretary
                             File.Delete(de);
                             File.Delete(ur);
                             File.Delete(fr);
-                            var assetsF = Assets;
-                            using (Stream input = assetsF.Open("langfile.txt"))
+                            using (Stream input = Assets.Open("langfile.txt"))
                             using (FileStream output = File.Create(hi))
                                 input.CopyTo(output);
                         }
@@ -645,7 +636,7 @@ namespace Private_Secretary
                 {
                     System.IO.Directory.CreateDirectory(root22);
                 }
-                string dbPath222 = @"/storage/emulated/0/Download/" + Resources.GetString(Resource.String.nmmn) + @"/" + "" + dbName;
+                string dbPath222 = @"/storage/emulated/0/Download/" + Resources.GetString(Resource.String.nmmn) + @"/" + dbName;
 
                 if (File.Exists(fulldbPath))
                 {

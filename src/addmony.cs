@@ -129,7 +129,7 @@ namespace Private_Secretary
             {
                 // Amounts are stored signed but shown unsigned, and the radio buttons restore the
                 // sign on save: a stored -25.50 shows as 25.50.
-                decimal monynyy = decimal.Parse(monyy.ToString());
+                decimal monynyy = decimal.Parse(monyy);
                 if (monynyy < 0)
                 {
                     monynyy = -monynyy;
@@ -144,7 +144,7 @@ namespace Private_Secretary
                 {
                     try
                     {
-                        var imageBitmap = GetImageBitmapFromUrl(path1.ToString());
+                        var imageBitmap = GetImageBitmapFromUrl(path1);
                         _imageView.SetImageBitmap(imageBitmap);
                     }
                     catch 
@@ -192,7 +192,6 @@ namespace Private_Secretary
             string realpath = IOUtil.getPath(this, uri);
             if (resultCode == Result.Ok)
             {
-                Android.Net.Uri imageUri = data.Data;
 
                 if (requestCode == SELECT_FROM_GALLERY)
                 {
@@ -301,7 +300,7 @@ namespace Private_Secretary
                 {
                     System.IO.Directory.CreateDirectory(GeneratedDir);
                 }
-                string Subdir = @GeneratedDir + "image";
+                string Subdir = GeneratedDir + "image";
                 if (!System.IO.File.Exists(Subdir))
                 {
                     System.IO.Directory.CreateDirectory(Subdir);
@@ -312,7 +311,7 @@ namespace Private_Secretary
                 string formattedTimeSpan = string.Format(CultureInfo.CurrentCulture,"{0}d{1}h{2}m{3}s", time.Days, time.Hours, time.Minutes, time.Seconds);
                 // Day and month are not zero-padded, so day 1 of month 12 and day 11 of month 2
                 // both start with 112 before the year.
-                string namefile = DateTime.Now.Day.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString() + formattedTimeSpan.ToString() + ".png";
+                string namefile = DateTime.Now.Day.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString() + formattedTimeSpan + ".png";
 
                 string copy = Subdir + "/" + namefile;
                 // Skips copying a file onto itself. An existing destination is removed before the

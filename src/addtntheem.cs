@@ -111,7 +111,7 @@ namespace Private_Secretary
             // OnCreate throws.
             if (tadeel == 1)
             {
-                decimal monynyy = decimal.Parse(monyy.ToString());
+                decimal monynyy = decimal.Parse(monyy);
                 txt11.Text = bian;
                 txt12.Text = monynyy.ToString();
             }

@@ -372,7 +372,7 @@ System.Environment.SpecialFolder.Personal),
 
                    // The task is not awaited, so this catch only sees exceptions thrown while
                    // building the request, not failures in the share sheet.
-                   var result = Share.RequestAsync(shareFileRequest);
+                   Share.RequestAsync(shareFileRequest);
                }
                catch { }
 
@@ -476,8 +476,6 @@ System.Environment.SpecialFolder.Personal),
 
         void ListV1_ItemLongClick(object sender, AdapterView.ItemLongClickEventArgs e)
         {
-            ListView lstview = sender as ListView;
-            var f = tableItems[e.Position];
 
 
             AlertDialog.Builder alertb = new AlertDialog.Builder(this);
@@ -762,8 +760,7 @@ System.Environment.SpecialFolder.Personal),
 
             if (slhetfile == false)
             {
-                Toast toast44 = Toast.MakeText(this, Resources.GetString(Resource.String.errorexport), ToastLength.Long);
-                toast44.Show();
+                Toast.MakeText(this, Resources.GetString(Resource.String.errorexport), ToastLength.Long).Show();
                 return;
             }
 
@@ -897,8 +894,7 @@ System.Environment.SpecialFolder.Personal),
             }
             catch
             {
-                Toast toast4 = Toast.MakeText(this, Resources.GetString(Resource.String.errorexport), ToastLength.Long);
-                toast4.Show();
+                Toast.MakeText(this, Resources.GetString(Resource.String.errorexport), ToastLength.Long).Show();
 
 
             }

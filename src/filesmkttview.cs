@@ -264,8 +264,6 @@ namespace Private_Secretary
         }
         private void ListV1_ItemLongClick(object sender, AdapterView.ItemLongClickEventArgs e)
         {
-            var listView = sender as ListView;
-            var t = tableItems[e.Position];
             AlertDialog.Builder builderDialog = new AlertDialog.Builder(this);
             builderDialog.SetTitle(Resource.String.selecttype);
             builderDialog.SetIcon(Resource.Drawable.im53);

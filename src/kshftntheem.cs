@@ -167,8 +167,7 @@ namespace Private_Secretary
                                                                        // exists the offer is not shown again. Choosing
                                                                        // cancel leaves no marker, so the offer returns next
                                                                        // time.
-                                                                       var assetx = Assets;
-                                                                       using (var assetStreamx = assetx.Open("tkeemttbeek.txt"))
+                                                                       using (var assetStreamx = Assets.Open("tkeemttbeek.txt"))
                                                                        using (var destStreamx = File.Create(tkeemttbeek))
                                                                            assetStreamx.CopyTo(destStreamx);
                                                                    });
@@ -363,10 +362,8 @@ namespace Private_Secretary
 
         private void ListV1_ItemLongClick(object sender, AdapterView.ItemLongClickEventArgs e)
         {
-            ListView lv = sender as ListView;
             // e.Position indexes tableItems and the parallel arrays codekeed, monyy and biann. All
             // of them were filled in the same row order by the last load.
-            var item = tableItems[e.Position];
             var builder = new Android.App.AlertDialog.Builder(this);
             builder.SetTitle(Resource.String.editt);
             builder.SetIcon(Resource.Drawable.pink_newspaper_hi);

@@ -109,8 +109,6 @@ namespace Private_Secretary
         private void OnListItemClick(object sender, Android.Widget.AdapterView.ItemClickEventArgs e)
         {
 
-            var listView = sender as ListView;
-            var t = tableItems[e.Position];
 
             if (e.Position == 0)
             {
