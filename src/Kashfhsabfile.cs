@@ -132,7 +132,7 @@ namespace Private_Secretary
                 dconfert1 = DateTime.Parse(dconfert0);
             }
 
-            ImageButton aadd_img_hsab = FindViewById<ImageButton>(Resource.Id.add_img_hsab);
+            ImageButton add_img_hsab = FindViewById<ImageButton>(Resource.Id.add_img_hsab);
             ImageButton img_txtfile = FindViewById<ImageButton>(Resource.Id.img_txtfile);
             ImageButton seargfile = FindViewById<ImageButton>(Resource.Id.seargfile);
 
@@ -158,7 +158,7 @@ namespace Private_Secretary
 
             listV1.ItemLongClick += ListV1_ItemLongClick;
 
-            aadd_img_hsab.Click += delegate
+            add_img_hsab.Click += delegate
             {
                 ShowInterstitial1();
                 ShowInterstitial4();
@@ -430,10 +430,10 @@ namespace Private_Secretary
             decimal monyd = 0;
             decimal monyn = 0;
             decimal monyth = 0;
-            decimal monyall4 = 0;
-            decimal monyd4 = 0;
+            decimal monydall = 0;
+            decimal monynall = 0;
 
-            int monyalnterl = 0;
+            int image1 = 0;
             SQLiteConnection db = new SQLiteConnection(dbPath);
             // The normal list is in ascending date order.
             var table = db.Query<SqliteDB.Datahsab>("SELECT * FROM Datahsab  WHERE Idfile=? ORDER BY txtdate ASC", codefile);
@@ -480,20 +480,20 @@ namespace Private_Secretary
                             // zero amounts both get colour 1, and they differ only by icon.
                             if (item.mony > 0)
                             {
-                                monyalnterl = Resource.Drawable.arbah;
+                                image1 = Resource.Drawable.arbah;
                                 selfcolor = 0;
                             }
                             if (item.mony < 0)
                             {
-                                monyalnterl = Resource.Drawable.arkhsar;
+                                image1 = Resource.Drawable.arkhsar;
                                 selfcolor = 1;
                             }
                             if (item.mony == 0)
                             {
-                                monyalnterl = Resource.Drawable.arsafr;
+                                image1 = Resource.Drawable.arsafr;
                                 selfcolor = 1;
                             }
-                            tableItems.Add(new TableItem(item.Id.ToString(), item.bian, item.mony.ToString(), item.txtdate.ToShortDateString(), selfcolor, monyalnterl));
+                            tableItems.Add(new TableItem(item.Id.ToString(), item.bian, item.mony.ToString(), item.txtdate.ToShortDateString(), selfcolor, image1));
                             if (item.mony > 0)
                             {
                                 monyd = item.mony;
@@ -523,20 +523,20 @@ namespace Private_Secretary
                         {
                             if (item.mony > 0)
                             {
-                                monyalnterl = Resource.Drawable.arbah;
+                                image1 = Resource.Drawable.arbah;
                                 selfcolor = 0;
                             }
                             if (item.mony < 0)
                             {
-                                monyalnterl = Resource.Drawable.arkhsar;
+                                image1 = Resource.Drawable.arkhsar;
                                 selfcolor = 1;
                             }
                             if (item.mony == 0)
                             {
-                                monyalnterl = Resource.Drawable.arsafr;
+                                image1 = Resource.Drawable.arsafr;
                                 selfcolor = 1;
                             }
-                            tableItems.Add(new TableItem(item.Id.ToString(), item.bian, item.mony.ToString(), item.txtdate.ToShortDateString(), selfcolor, monyalnterl));
+                            tableItems.Add(new TableItem(item.Id.ToString(), item.bian, item.mony.ToString(), item.txtdate.ToShortDateString(), selfcolor, image1));
                             if (item.mony > 0)
                             {
                                 monyd = item.mony;
@@ -563,20 +563,20 @@ namespace Private_Secretary
                         {
                             if (item.mony > 0)
                             {
-                                monyalnterl = Resource.Drawable.arbah;
+                                image1 = Resource.Drawable.arbah;
                                 selfcolor = 0;
                             }
                             if (item.mony < 0)
                             {
-                                monyalnterl = Resource.Drawable.arkhsar;
+                                image1 = Resource.Drawable.arkhsar;
                                 selfcolor = 1;
                             }
                             if (item.mony == 0)
                             {
-                                monyalnterl = Resource.Drawable.arsafr;
+                                image1 = Resource.Drawable.arsafr;
                                 selfcolor = 1;
                             }
-                            tableItems.Add(new TableItem(item.Id.ToString(), item.bian, item.mony.ToString(), item.txtdate.ToShortDateString(), selfcolor, monyalnterl));
+                            tableItems.Add(new TableItem(item.Id.ToString(), item.bian, item.mony.ToString(), item.txtdate.ToShortDateString(), selfcolor, image1));
                             if (item.mony > 0)
                             {
                                 monyd = item.mony;
@@ -601,21 +601,21 @@ namespace Private_Secretary
                     {
                         if (item.mony > 0)
                         {
-                            monyalnterl = Resource.Drawable.arbah;
+                            image1 = Resource.Drawable.arbah;
                             selfcolor = 0;
                         }
                         if (item.mony < 0)
                         {
-                            monyalnterl = Resource.Drawable.arkhsar;
+                            image1 = Resource.Drawable.arkhsar;
                             selfcolor = 1;
                         }
                         if (item.mony == 0)
                         {
-                            monyalnterl = Resource.Drawable.arsafr;
+                            image1 = Resource.Drawable.arsafr;
                             selfcolor = 1;
                         }
                         anoan = Resources.GetString(Resource.String.altareekhkl);
-                        tableItems.Add(new TableItem(item.Id.ToString(), item.bian, item.mony.ToString(), item.txtdate.ToShortDateString(), selfcolor, monyalnterl));
+                        tableItems.Add(new TableItem(item.Id.ToString(), item.bian, item.mony.ToString(), item.txtdate.ToShortDateString(), selfcolor, image1));
                         if (item.mony > 0)
                         {
                             monyd = item.mony;
@@ -637,8 +637,8 @@ namespace Private_Secretary
                     // These are accumulated for every row, matching or not. Non-matching rows
                     // contribute nothing because monyd, monyn and monyall are zeroed at the end of
                     // each pass.
-                    monyall4 = monyall4 + monyd;
-                    monyd4 = monyd4 + monyn;
+                    monydall = monydall + monyd;
+                    monynall = monynall + monyn;
                     monyd = 0; monyn = 0;
                     monyth = monyth + monyall;
                     monyall = 0;
@@ -647,8 +647,8 @@ namespace Private_Secretary
                 tV1.Text = anoan;
                 txtv4.Text = txtfiletxtcode;
                 txtv5.Text = monyth.ToString();
-                txtv6.Text = monyall4.ToString();
-                txtv7.Text = monyd4.ToString();
+                txtv6.Text = monydall.ToString();
+                txtv7.Text = monynall.ToString();
                 // A positive balance is red and a negative one teal. A zero balance keeps the
                 // colour from the previous refresh.
                 if (monyth > 0)
@@ -659,7 +659,7 @@ namespace Private_Secretary
                 {
                     txtv5.SetTextColor(Color.Teal);
                 }
-                monyall4 = 0; monyd4 = 0;
+                monydall = 0; monynall = 0;
                 monyth = 0;
             }
             db.Close();
@@ -679,10 +679,10 @@ namespace Private_Secretary
             decimal monyd = 0;
             decimal monyn = 0;
             decimal monyth = 0;
-            decimal monyall4 = 0;
-            decimal monyd4 = 0;
+            decimal monydall = 0;
+            decimal monynall = 0;
 
-            int monyalnterl = 0;
+            int image1 = 0;
             SQLiteConnection db = new SQLiteConnection(dbPath);
             // Ledger rows are in ascending date order, and the search result has no ORDER BY.
             var table = db.Query<SqliteDB.Datadkl>("SELECT * FROM Datadkl  ORDER BY txtdate ASC");
@@ -717,21 +717,21 @@ namespace Private_Secretary
 
                     if (item.mony > 0)
                     {
-                        monyalnterl = Resource.Drawable.arbah;
+                        image1 = Resource.Drawable.arbah;
                         selfcolor = 0;
                     }
                     if (item.mony < 0)
                     {
-                        monyalnterl = Resource.Drawable.arkhsar;
+                        image1 = Resource.Drawable.arkhsar;
                         selfcolor = 1;
                     }
                     if (item.mony == 0)
                     {
-                        monyalnterl = Resource.Drawable.arsafr;
+                        image1 = Resource.Drawable.arsafr;
                         selfcolor = 1;
                     }
 
-                    tableItems.Add(new TableItem(item.Id.ToString(), item.bian, item.mony.ToString(), item.txtdate.ToShortDateString(), selfcolor, monyalnterl));
+                    tableItems.Add(new TableItem(item.Id.ToString(), item.bian, item.mony.ToString(), item.txtdate.ToShortDateString(), selfcolor, image1));
                     if (item.mony > 0)
                     {
                         monyd = item.mony;
@@ -754,8 +754,8 @@ namespace Private_Secretary
 
                     monyth = monyth + monyall;
                     monyall = 0;
-                    monyall4 = monyall4 + monyd;
-                    monyd4 = monyd4 + monyn;
+                    monydall = monydall + monyd;
+                    monynall = monynall + monyn;
                     monyd = 0; monyn = 0;
                 }
 
@@ -764,8 +764,8 @@ namespace Private_Secretary
                 txtv4.Text = anoan;
 
                 txtv5.Text = monyth.ToString();
-                txtv6.Text = monyall4.ToString();
-                txtv7.Text = monyd4.ToString();
+                txtv6.Text = monydall.ToString();
+                txtv7.Text = monynall.ToString();
 
 
                 if (monyth > 0)
@@ -776,7 +776,7 @@ namespace Private_Secretary
                 {
                     txtv5.SetTextColor(Color.Teal);
                 }
-                monyall4 = 0; monyd4 = 0;
+                monydall = 0; monynall = 0;
                 monyth = 0;
             }
             db.Close();

@@ -417,12 +417,12 @@ namespace Private_Secretary
         /// </summary>
         void thdeethlist()
         {
-            decimal total1 = 0;
-            decimal total2 = 0;
-            decimal total3 = 0;
-            decimal total4 = 0;
-            decimal total5 = 0;
-            decimal total6 = 0;
+            decimal monyall = 0;
+            decimal monyth = 0;
+            decimal monyd = 0;
+            decimal monyn = 0;
+            decimal monydall = 0;
+            decimal monynall = 0;
             var db = new SQLiteConnection(dbPath);
             // With a search active, this result is replaced by a LIKE query. That query has no
             // ORDER BY, so row order is then left to SQLite. A "%" or "_" typed by the user acts
@@ -450,35 +450,35 @@ namespace Private_Secretary
                     tableItems.Add(new TableItem(c.Id.ToString(), c.bian, c.mony.ToString(), "", 0, 0));
                     // A zero amount adds to neither income nor expense, only to the net.
                     if (c.mony > 0)
-                        total3 = c.mony;
+                        monyd = c.mony;
                     if (c.mony < 0)
-                        total4 = c.mony;
-                    total1 = c.mony;
+                        monyn = c.mony;
+                    monyall = c.mony;
                     code[i] = c.Idfile;
-                    monyy[i] = total1.ToString();
+                    monyy[i] = monyall.ToString();
                     biann[i] = c.bian;
                     codekeed[i] = c.Id;
                     i++;
-                    total5 = total5 + total3;
-                    total6 = total6 + total4;
-                    total3 = 0;
-                    total4 = 0;
-                    total2 = total2 + total1;
-                    total1 = 0;
+                    monydall = monydall + monyd;
+                    monynall = monynall + monyn;
+                    monyd = 0;
+                    monyn = 0;
+                    monyth = monyth + monyall;
+                    monyall = 0;
                 }
                 txtv4.Text = txtfiletxtcode;
-                txtv5.Text = total2.ToString();
-                txtv6.Text = total5.ToString();
-                txtv7.Text = total6.ToString();
+                txtv5.Text = monyth.ToString();
+                txtv6.Text = monydall.ToString();
+                txtv7.Text = monynall.ToString();
                 // A net of exactly zero sets no color, so the text keeps whatever color it had
                 // before.
-                if (total2 > 0)
+                if (monyth > 0)
                     txtv5.SetTextColor(Android.Graphics.Color.Red);
-                if (total2 < 0)
+                if (monyth < 0)
                     txtv5.SetTextColor(Android.Graphics.Color.Teal);
-                total5 = 0;
-                total6 = 0;
-                total2 = 0;
+                monydall = 0;
+                monynall = 0;
+                monyth = 0;
             }
             db.Close();
             listV1.Adapter = new HomeScreenAdapter(this, tableItems);
@@ -489,12 +489,12 @@ namespace Private_Secretary
         /// </summary>
         void thdeethlistmktt()
         {
-            decimal total1 = 0;
-            decimal total2 = 0;
-            decimal total3 = 0;
-            decimal total4 = 0;
-            decimal total5 = 0;
-            decimal total6 = 0;
+            decimal monyall = 0;
+            decimal monyth = 0;
+            decimal monyd = 0;
+            decimal monyn = 0;
+            decimal monydall = 0;
+            decimal monynall = 0;
             var db = new SQLiteConnection(dbPath);
             List<SqliteDB.Datamktt> lidt = db.Query<SqliteDB.Datamktt>("SELECT * FROM Datamktt  WHERE Idfile=? ORDER BY Id ASC", codefile);
             if (findd == true)
@@ -514,36 +514,36 @@ namespace Private_Secretary
                     tableItems.Add(new TableItem(c.Id.ToString(), c.bian, c.mony.ToString(), "", 0, 0));
 
                     if (c.mony > 0)
-                        total3 = c.mony;
+                        monyd = c.mony;
                     if (c.mony < 0)
-                        total4 = c.mony;
-                    total1 = c.mony;
+                        monyn = c.mony;
+                    monyall = c.mony;
                     code[i] = c.Idfile;
-                    monyy[i] = total1.ToString();
+                    monyy[i] = monyall.ToString();
                     biann[i] = c.bian;
                     codekeed[i] = c.Id;
                     i++;
-                    total2 = total2 + total1;
-                    total1 = 0;
-                    total5 = total5 + total3;
+                    monyth = monyth + monyall;
+                    monyall = 0;
+                    monydall = monydall + monyd;
 
-                    total6 = total6 + total4;
-                    total3 = 0;
-                    total4 = 0;
+                    monynall = monynall + monyn;
+                    monyd = 0;
+                    monyn = 0;
                 }
                 txtv4.Text = txtfiletxtcode;
-                txtv5.Text = total2.ToString();
-                txtv6.Text = total5.ToString();
-                txtv7.Text = total6.ToString();
-                if (total2 > 0)
+                txtv5.Text = monyth.ToString();
+                txtv6.Text = monydall.ToString();
+                txtv7.Text = monynall.ToString();
+                if (monyth > 0)
                     txtv5.SetTextColor(Android.Graphics.Color.Red);
-                if (total2 < 0)
+                if (monyth < 0)
                     txtv5.SetTextColor(Android.Graphics.Color.Teal);
 
 
-                total5 = 0;
-                total6 = 0;
-                total2 = 0;
+                monydall = 0;
+                monynall = 0;
+                monyth = 0;
             }
             db.Close();
             listV1.Adapter = new HomeScreenAdapter(this, tableItems);
