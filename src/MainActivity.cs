@@ -745,9 +745,9 @@ namespace Private_Secretary
         private void thdeethlist()
         {
 
-            decimal zarakh = 0;
-            decimal mharng = 0;
-            decimal aqtisadi = 0;
+            decimal monyalyom = 0;
+            decimal monyalshhr = 0;
+            decimal monyalsnh = 0;
             decimal etmale = 0;
             decimal dl = 0;
 
@@ -760,15 +760,15 @@ namespace Private_Secretary
 
 
 
-            string day22 = "";
-            string month22 = "";
-            string year22 = "";
+            string yom1 = "";
+            string shhr1 = "";
+            string snh1 = "";
 
 
 
-            day22 = DateTime.Now.Date.Day.ToString();
-            month22 = DateTime.Now.Date.Month.ToString();
-            year22 = DateTime.Now.Date.Year.ToString();
+            yom1 = DateTime.Now.Date.Day.ToString();
+            shhr1 = DateTime.Now.Date.Month.ToString();
+            snh1 = DateTime.Now.Date.Year.ToString();
 
 
             DateTime date = DateTime.Now.Date;
@@ -782,33 +782,33 @@ namespace Private_Secretary
             {
                 foreach (var con in hsabatDB1)
                 {
-                    zarakh = con.mony + zarakh;
+                    monyalyom = con.mony + monyalyom;
                 }
             }
             db1.Close();
 
 
             var db2 = new SQLiteConnection(dbPath);
-            var hsabatDB2 = db2.Query<SqliteDB.Datahsab>("SELECT * FROM Datahsab WHERE shhr=? and snh=?", month22, year22);
+            var hsabatDB2 = db2.Query<SqliteDB.Datahsab>("SELECT * FROM Datahsab WHERE shhr=? and snh=?", shhr1, snh1);
 
             if (hsabatDB2.Count > 0)
             {
                 foreach (var con in hsabatDB2)
                 {
-                    mharng = con.mony + mharng;
+                    monyalshhr = con.mony + monyalshhr;
                 }
             }
             db2.Close();
 
 
             var db3 = new SQLiteConnection(dbPath);
-            var hsabatDB3 = db3.Query<SqliteDB.Datahsab>("SELECT * FROM Datahsab WHERE snh=?", year22);
+            var hsabatDB3 = db3.Query<SqliteDB.Datahsab>("SELECT * FROM Datahsab WHERE snh=?", snh1);
 
             if (hsabatDB3.Count > 0)
             {
                 foreach (var con in hsabatDB3)
                 {
-                    aqtisadi = con.mony + aqtisadi;
+                    monyalsnh = con.mony + monyalsnh;
                 }
             }
             db3.Close();
@@ -846,38 +846,38 @@ namespace Private_Secretary
 
 
 
-            if (zarakh <= 0)
+            if (monyalyom <= 0)
             {
                 color1 = 1;
 
             }
-            else if (zarakh > 0)
+            else if (monyalyom > 0)
             {
                 color1 = 0;
             }
-            tableItems.Add(new TableItem(Resources.GetString(Resource.String.alyom), zarakh.ToString(), day22, Resource.Drawable.calendar, color1));
+            tableItems.Add(new TableItem(Resources.GetString(Resource.String.alyom), monyalyom.ToString(), yom1, Resource.Drawable.calendar, color1));
 
-            if (mharng <= 0)
+            if (monyalshhr <= 0)
             {
                 color1 = 1;
 
             }
-            else if (mharng > 0)
+            else if (monyalshhr > 0)
             {
                 color1 = 0;
             }
-            tableItems.Add(new TableItem(Resources.GetString(Resource.String.alshhr), mharng.ToString(), month22, Resource.Drawable.hourglass, color1));
+            tableItems.Add(new TableItem(Resources.GetString(Resource.String.alshhr), monyalshhr.ToString(), shhr1, Resource.Drawable.hourglass, color1));
 
-            if (aqtisadi <= 0)
+            if (monyalsnh <= 0)
             {
                 color1 = 1;
 
             }
-            else if (aqtisadi > 0)
+            else if (monyalsnh > 0)
             {
                 color1 = 0;
             }
-            tableItems.Add(new TableItem(Resources.GetString(Resource.String.alsnh), aqtisadi.ToString(), year22, Resource.Drawable.time, color1));
+            tableItems.Add(new TableItem(Resources.GetString(Resource.String.alsnh), monyalsnh.ToString(), snh1, Resource.Drawable.time, color1));
 
             if (etmale <= 0)
             {
