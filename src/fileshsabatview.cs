@@ -125,11 +125,11 @@ System.Environment.SpecialFolder.Personal),
             base.OnCreate(savedInstanceState);
             Platform.Init(this, savedInstanceState);
             SetContentView(Resource.Layout.allviewsabat);
-            ImageButton by = FindViewById<ImageButton>(Resource.Id.backbutton);
-            ImageButton di = FindViewById<ImageButton>(Resource.Id.dataview);
-            ImageButton di1 = FindViewById<ImageButton>(Resource.Id.nextdate);
-            ImageButton di2 = FindViewById<ImageButton>(Resource.Id.forwarddate);
-            ImageButton di3 = FindViewById<ImageButton>(Resource.Id.refreshdata);
+            ImageButton backbutton = FindViewById<ImageButton>(Resource.Id.backbutton);
+            ImageButton dataview = FindViewById<ImageButton>(Resource.Id.dataview);
+            ImageButton nextdate = FindViewById<ImageButton>(Resource.Id.nextdate);
+            ImageButton forwarddate = FindViewById<ImageButton>(Resource.Id.forwarddate);
+            ImageButton refreshdata = FindViewById<ImageButton>(Resource.Id.refreshdata);
             tV1 = FindViewById<TextView>(Resource.Id.textView2);
 
             listV1 = FindViewById<ListView>(Resource.Id.listv1);
@@ -143,14 +143,14 @@ System.Environment.SpecialFolder.Personal),
             thdeethlist();
             if (tsneefbyanat == 3)
             {
-                di1.Visibility = ViewStates.Invisible;
-                di2.Visibility = ViewStates.Invisible;
-                di3.Visibility = ViewStates.Invisible;
+                nextdate.Visibility = ViewStates.Invisible;
+                forwarddate.Visibility = ViewStates.Invisible;
+                refreshdata.Visibility = ViewStates.Invisible;
             }
 
             listV1.ItemClick += OnListItemClick;
             listV1.ItemLongClick += ListV1_ItemLongClick;
-            di3.Click += delegate
+            refreshdata.Click += delegate
             {
                 if (tsneefbyanat == 0)
                 {
@@ -246,7 +246,7 @@ System.Environment.SpecialFolder.Personal),
 
 
             };
-            di1.Click += delegate
+            nextdate.Click += delegate
             {
                 if (tsneefbyanat == 0)
                 {
@@ -280,7 +280,7 @@ System.Environment.SpecialFolder.Personal),
                 Toast.MakeText(this, this.Resources.GetString(Resource.String.forwarddate) + "  " + this.Title, ToastLength.Long).Show();
 
             };
-            di2.Click += delegate
+            forwarddate.Click += delegate
             {
                 if (tsneefbyanat == 0)
                 {
@@ -314,7 +314,7 @@ System.Environment.SpecialFolder.Personal),
 
             };
 
-            by.Click +=
+            backbutton.Click +=
            delegate
            {
                EditText input = new EditText(this);
@@ -347,7 +347,7 @@ System.Environment.SpecialFolder.Personal),
 
 
            };
-            di.Click +=
+            dataview.Click +=
            delegate
            {
                ShowInterstitial3();
@@ -709,29 +709,29 @@ System.Environment.SpecialFolder.Personal),
                         }
                         db1.Close();
                     }
-                    // When su is positive, color23 is 0 and the adapter paints the balance red;
-                    // when it is negative or zero, color23 is 1 and the balance is teal.
-                    int color23 = 0;
+                    // When su is positive, color1 is 0 and the adapter paints the balance red;
+                    // when it is negative or zero, color1 is 1 and the balance is teal.
+                    int color1 = 0;
                     if (su > 0)
                     {
                         image1 = Resource.Drawable.green;
                         alhalh = this.Resources.GetString(Resource.String.positive);
-                        color23 = 0;
+                        color1 = 0;
 
                     }
                     if (su < 0)
                     {
                         image1 = Resource.Drawable.red;
                         alhalh = this.Resources.GetString(Resource.String.negative);
-                        color23 = 1;
+                        color1 = 1;
                     }
                     if (su == 0)
                     {
                         image1 = Resource.Drawable.grey;
                         alhalh = "-";
-                        color23 = 1;
+                        color1 = 1;
                     }
-                    tableItems.Add(new TableItem(a.Idfile.ToString() + "-" + a.textfile, su.ToString(), alhalh, image1, color23));
+                    tableItems.Add(new TableItem(a.Idfile.ToString() + "-" + a.textfile, su.ToString(), alhalh, image1, color1));
                     // sum adds every account's period total, for example 150 + (-40) + 0 = 110
                     // shown after anoan.
                     sum = sum + su;
@@ -784,8 +784,8 @@ System.Environment.SpecialFolder.Personal),
                 // 14:05:09 gives "0d14h5m9s.txt". Two exports within the same second write to the
                 // same name, and exports on different days can share a name.
                 TimeSpan ts = DateTime.Now - DateTime.Today;
-                string qwena = string.Format(CultureInfo.CurrentCulture, "{0}d{1}h{2}m{3}s", ts.Days, ts.Hours, ts.Minutes, ts.Seconds);
-                pathfilename = System.IO.Path.Combine(newPath, qwena + ".txt");
+                string nameti = string.Format(CultureInfo.CurrentCulture, "{0}d{1}h{2}m{3}s", ts.Days, ts.Hours, ts.Minutes, ts.Seconds);
+                pathfilename = System.IO.Path.Combine(newPath, nameti + ".txt");
                 using StreamWriter writer = new StreamWriter(pathfilename);
 
                 decimal su;
