@@ -182,14 +182,14 @@ namespace Private_Secretary
                 }
                 try
                 {
-                    ShareFileRequest yt = new ShareFileRequest
+                    ShareFileRequest shareFileRequest = new ShareFileRequest
                     {
 
                         Title = Title,
                         File = new ShareFile(pathfilename)
                     };
 
-                    Xamarin.Essentials.Share.RequestAsync(yt);
+                    Xamarin.Essentials.Share.RequestAsync(shareFileRequest);
                 }
                 catch
                 {
@@ -204,50 +204,50 @@ namespace Private_Secretary
         private void ShowInterstitial1()
         {
             InterstitialAd FinalInterstitialAd = AdWrapper.ConstructFullPageAdd(this, "ca-app-pub-0000000000000000/0000000001");
-            adlistener cubeAdListener1 = new adlistener();
-            cubeAdListener1.AdLoaded += () =>
+            adlistener ad = new adlistener();
+            ad.AdLoaded += () =>
             {
                 if (FinalInterstitialAd.IsLoaded)
                 {
                     FinalInterstitialAd.Show();
                 }
             };
-            FinalInterstitialAd.AdListener = cubeAdListener1;
+            FinalInterstitialAd.AdListener = ad;
             AdWrapper.CustomBuild(FinalInterstitialAd);
         }
         private void ShowInterstitial2()
         {
             InterstitialAd FinalInterstitialAd = AdWrapper.ConstructFullPageAdd(this, "ca-app-pub-0000000000000000/0000000002");
-            adlistener cubeAdListener1 = new adlistener();
-            cubeAdListener1.AdLoaded += () =>
+            adlistener ad = new adlistener();
+            ad.AdLoaded += () =>
             {
                 if (FinalInterstitialAd.IsLoaded)
                 {
                     FinalInterstitialAd.Show();
                 }
             };
-            FinalInterstitialAd.AdListener = cubeAdListener1;
+            FinalInterstitialAd.AdListener = ad;
             AdWrapper.CustomBuild(FinalInterstitialAd);
         }
         private void ShowInterstitial3()
         {
             InterstitialAd FinalInterstitialAd = AdWrapper.ConstructFullPageAdd(this, "ca-app-pub-0000000000000000/0000000003");
-            adlistener cubeAdListener1 = new adlistener();
-            cubeAdListener1.AdLoaded += () => {
+            adlistener ad = new adlistener();
+            ad.AdLoaded += () => {
                     if (FinalInterstitialAd.IsLoaded)
                     {
                         FinalInterstitialAd.Show();
                     }
             };
-            FinalInterstitialAd.AdListener = cubeAdListener1;
+            FinalInterstitialAd.AdListener = ad;
             AdWrapper.CustomBuild(FinalInterstitialAd);
         }
         private void ShowInterstitial4()
         {
             InterstitialAd FinalInterstitialAd = AdWrapper.ConstructFullPageAdd(this, "ca-app-pub-0000000000000000/0000000004");
-            adlistener cubeAdListener1 = new adlistener();
-            cubeAdListener1.AdLoaded += () =>{if (FinalInterstitialAd.IsLoaded){FinalInterstitialAd.Show();}};
-            FinalInterstitialAd.AdListener = cubeAdListener1;
+            adlistener ad = new adlistener();
+            ad.AdLoaded += () =>{if (FinalInterstitialAd.IsLoaded){FinalInterstitialAd.Show();}};
+            FinalInterstitialAd.AdListener = ad;
             AdWrapper.CustomBuild(FinalInterstitialAd);
         }
         /// <summary>
@@ -256,9 +256,9 @@ namespace Private_Secretary
         /// </summary>
         protected override void OnResume()
         {
-            var _adView = FindViewById<AdView>(Resource.Id.adView);
-            AdRequest adRequestBuilder = new AdRequest.Builder().Build();
-            _adView.LoadAd(adRequestBuilder);
+            var mAdView = FindViewById<AdView>(Resource.Id.adView);
+            AdRequest adRequest = new AdRequest.Builder().Build();
+            mAdView.LoadAd(adRequest);
             listfilemkttlist();
             base.OnResume();
         }
@@ -326,12 +326,12 @@ namespace Private_Secretary
         }
         private void OnListItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var mainactivity = new Intent(this, typeof(kshftntheem));
+            var intent = new Intent(this, typeof(kshftntheem));
             // The key and the name travel by position from the arrays built in listfilemkttlist.
-            mainactivity.PutExtra("codefile", codefile[e.Position]);
-            mainactivity.PutExtra("textfile", textfile[e.Position]);
-            mainactivity.PutExtra("tsneefbyanat", tsneefbyanat);
-            StartActivity(mainactivity);
+            intent.PutExtra("codefile", codefile[e.Position]);
+            intent.PutExtra("textfile", textfile[e.Position]);
+            intent.PutExtra("tsneefbyanat", tsneefbyanat);
+            StartActivity(intent);
         }
         /// <summary>
         /// Rebuilds the list from the database. codefile and textfile are filled in the same order
@@ -342,19 +342,19 @@ namespace Private_Secretary
             decimal mablgklmlf = 0;
             decimal mablgklmaby = 0;
             using var synd1 = new SQLiteConnection(dbPath, true);
-            var lstssda =
+            var listd =
                 synd1.Query<SqliteDB.Filemktt>("SELECT * FROM Filemktt");
             tableItems = new List<TableItem>();
             i = 0;
             // The arrays are sized from the query, so a deleted or added account never leaves a
             // stale slot.
-            codefile = new int[lstssda.Count];
-            textfile = new string[lstssda.Count];
+            codefile = new int[listd.Count];
+            textfile = new string[listd.Count];
             // With no accounts the list and the total are emptied.
             tV1.Text = "";
-            if (lstssda.Count > 0)
+            if (listd.Count > 0)
             {
-                foreach (var item in lstssda)
+                foreach (var item in listd)
                 {
                     anoan = Resources.GetString(Resource.String.em4);
                     var synd2 = new SQLiteConnection(dbPath, true);
@@ -402,21 +402,21 @@ namespace Private_Secretary
                 // "0d14h5m9s.txt", and Days is always 0. Two exports in the same second share a
                 // name, and the later one overwrites the earlier.
                 var timespan = (DateTime.Now - DateTime.Today);
-                var result = string.Format(CultureInfo.CurrentCulture, "{0}d{1}h{2}m{3}s", timespan.Days, timespan.Hours, timespan.Minutes, timespan.Seconds);
-                pathfilename = System.IO.Path.Combine(sourcefolder,result + ".txt");
-                using StreamWriter fileimortdata = new StreamWriter(pathfilename);
+                var nameti = string.Format(CultureInfo.CurrentCulture, "{0}d{1}h{2}m{3}s", timespan.Days, timespan.Hours, timespan.Minutes, timespan.Seconds);
+                pathfilename = System.IO.Path.Combine(sourcefolder,nameti + ".txt");
+                using StreamWriter writer = new StreamWriter(pathfilename);
                 decimal mablgklmlf = 0;
                 decimal mablgklmaby = 0;
 
                 using var synd1 = new SQLiteConnection(dbPath, true);
-                var lstssda =
+                var listd =
                     synd1.Query<SqliteDB.Filemktt>("SELECT * FROM Filemktt");
-                if (lstssda.Count > 0)
+                if (listd.Count > 0)
                 {
                     // The title and the footer are only written when at least one account exists.
-                    fileimortdata.WriteLine(Title);
-                    fileimortdata.WriteLine("ــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــ");
-                    foreach (var item in lstssda)
+                    writer.WriteLine(Title);
+                    writer.WriteLine("ــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــ");
+                    foreach (var item in listd)
                     {
                         this.anoan = this.Resources.GetString(Resource.String.em4);
                         var synd2 = new SQLiteConnection(dbPath, true);
@@ -430,17 +430,17 @@ namespace Private_Secretary
                         // with their separator line.
                         if (mablgklmlf != 0)
                         {
-                            fileimortdata.WriteLine(item.Idfile.ToString() + "      " + item.textfile + "       " + mablgklmlf.ToString());
+                            writer.WriteLine(item.Idfile.ToString() + "      " + item.textfile + "       " + mablgklmlf.ToString());
                         }
                         if (mablgklmlf != 0)
                         {
-                            fileimortdata.WriteLine("ــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــ");
+                            writer.WriteLine("ــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــــ");
                         }
                         mablgklmaby += mablgklmlf;
                         mablgklmlf = 0;
                     }
-                    fileimortdata.WriteLine(this.Resources.GetString(Resource.String.createfileinthis) + DateTime.Now.ToString());
-                    fileimortdata.Close();
+                    writer.WriteLine(this.Resources.GetString(Resource.String.createfileinthis) + DateTime.Now.ToString());
+                    writer.Close();
                     synd1.Close();
                     mablgklmaby = 0;
                 }
