@@ -147,35 +147,35 @@ namespace Private_Secretary
             // is internet access.
             if (!System.IO.File.Exists(tkeemttbeek))
             {
-                var cx2 = Xamarin.Essentials.Connectivity.NetworkAccess;
-                if (cx2 == Xamarin.Essentials.NetworkAccess.Internet)
+                var access = Xamarin.Essentials.Connectivity.NetworkAccess;
+                if (access == Xamarin.Essentials.NetworkAccess.Internet)
                 {
                     try
                     {
-                        var alert2x = new Android.App.AlertDialog.Builder(this);
-                        alert2x.SetTitle(Resources.GetString(Resource.String.upgrad));
-                        alert2x.SetIcon(Resource.Drawable.cucumber);
-                        alert2x.SetMessage(Resources.GetString(Resource.String.upgradpro));
-                        alert2x.SetPositiveButton(Resources.GetString(Resource.String.upgradproepp), (e, ad) =>
+                        var alert = new Android.App.AlertDialog.Builder(this);
+                        alert.SetTitle(Resources.GetString(Resource.String.upgrad));
+                        alert.SetIcon(Resource.Drawable.cucumber);
+                        alert.SetMessage(Resources.GetString(Resource.String.upgradpro));
+                        alert.SetPositiveButton(Resources.GetString(Resource.String.upgradproepp), (e, ad) =>
                                                                    {
                                                                        Android.Net.Uri uri = Android.Net.Uri.Parse("https://play.google.com/store/apps/details?id=com.companyname.Easy_Accountant");
-                                                                       Intent intentys = new Intent(Intent.ActionView, uri);
-                                                                       StartActivity(intentys);
+                                                                       Intent intent = new Intent(Intent.ActionView, uri);
+                                                                       StartActivity(intent);
 
                                                                        // The store page is opened first, and then the
                                                                        // marker file is copied from the assets. Once it
                                                                        // exists the offer is not shown again. Choosing
                                                                        // cancel leaves no marker, so the offer returns next
                                                                        // time.
-                                                                       using (var assetStreamx = Assets.Open("tkeemttbeek.txt"))
-                                                                       using (var destStreamx = File.Create(tkeemttbeek))
-                                                                           assetStreamx.CopyTo(destStreamx);
+                                                                       using (var input = Assets.Open("tkeemttbeek.txt"))
+                                                                       using (var output = File.Create(tkeemttbeek))
+                                                                           input.CopyTo(output);
                                                                    });
-                        alert2x.SetNeutralButton(Resources.GetString(Resource.String.upgradcacel), (e, ad) =>
+                        alert.SetNeutralButton(Resources.GetString(Resource.String.upgradcacel), (e, ad) =>
                                                                                              {
                                                                                                  smstheemm(Resources.GetString(Resource.String.upgradprodfalse), Resource.Drawable.cucumber);
                                                                                              });
-                        alert2x.Show();
+                        alert.Show();
                     }
                     catch
                     { }
@@ -215,12 +215,12 @@ namespace Private_Secretary
                     {
                         // Sharing is only attempted when the export path ran with permission.
                         // pathfilename holds the most recent file written.
-                        Xamarin.Essentials.ShareFileRequest request1x = new Xamarin.Essentials.ShareFileRequest
+                        Xamarin.Essentials.ShareFileRequest request = new Xamarin.Essentials.ShareFileRequest
                         {
                             Title = Title,
                             File = new Xamarin.Essentials.ShareFile(pathfilename)
                         };
-                        Xamarin.Essentials.Share.RequestAsync(request1x);
+                        Xamarin.Essentials.Share.RequestAsync(request);
                     }
                     catch
                     { }
@@ -229,26 +229,26 @@ namespace Private_Secretary
             btnfind.Click += (e, ad) =>
             {
                 // set alert for executing the task
-                EditText alert = new EditText(this);
+                EditText editText = new EditText(this);
                 var builder = new Android.App.AlertDialog.Builder(this);
                 builder.SetTitle(Resource.String.search);
                 builder.SetIcon(Resource.Drawable.pink_binoculars_hi);
-                builder.SetView(alert);
+                builder.SetView(editText);
                 builder.SetPositiveButton(Resource.String.search1, (s, ev) =>
                                           {
                                               // A search term that is not blank filters by
                                               // description. A blank term or cancel clears the
                                               // filter and reloads the full list.
-                                              if (alert.Text.Trim() != "")
+                                              if (editText.Text.Trim() != "")
                                               {
                                                   findd = true;
-                                                  nsfind = alert.Text.Trim();
+                                                  nsfind = editText.Text.Trim();
                                                   if (tsneefbyanat == 0)
                                                       thdeethlistmktt();
                                                   if (tsneefbyanat > 0)
                                                       thdeethlist();
                                               }
-                                              if (alert.Text.Trim() == "")
+                                              if (editText.Text.Trim() == "")
                                               {
                                                   findd = false;
                                                   if (tsneefbyanat == 0)
@@ -275,15 +275,15 @@ namespace Private_Secretary
         /// </summary>
         void smstheemm(string agabh, int pic)
         {
-            var viewq = LayoutInflater.Inflate(Resource.Layout.Nhzmahdad, null);
-            var txv = viewq.FindViewById<EditText>(Resource.Id.sad87);
-            var imm = viewq.FindViewById<ImageView>(Resource.Id.im87);
-            imm.SetImageResource(pic);
-            txv.Text = agabh;
-            Toast toa = new Toast(this);
-            toa.Duration = ToastLength.Long;
-            toa.View = viewq;
-            toa.Show();
+            var view = LayoutInflater.Inflate(Resource.Layout.Nhzmahdad, null);
+            var text = view.FindViewById<EditText>(Resource.Id.sad87);
+            var iconn = view.FindViewById<ImageView>(Resource.Id.im87);
+            iconn.SetImageResource(pic);
+            text.Text = agabh;
+            Toast toast = new Toast(this);
+            toast.Duration = ToastLength.Long;
+            toast.View = view;
+            toast.Show();
         }
         /// <summary>
         /// Each call builds a new interstitial and shows it only once it reports loaded, so nothing
@@ -368,7 +368,7 @@ namespace Private_Secretary
             builder.SetTitle(Resource.String.editt);
             builder.SetIcon(Resource.Drawable.pink_newspaper_hi);
             builder.SetMessage(Resource.String.askdfelt);
-            builder.SetPositiveButton(Resource.String.felt, (ad, @as) =>
+            builder.SetPositiveButton(Resource.String.felt, (senderAlert, args) =>
                                       {
                                           if (tsneefbyanat == 0)
                                           {
@@ -386,7 +386,7 @@ namespace Private_Secretary
                                           ShowInterstitial1();
                                           ShowInterstitial4();
                                       });
-            builder.SetNeutralButton(Resource.String.edissta, (ad, @as) =>
+            builder.SetNeutralButton(Resource.String.edissta, (senderAlert, args) =>
                                         {
                                             // "tadeel" set to 1, together with "codekeed", marks
                                             // the request as an edit of that row rather than a new
@@ -401,7 +401,7 @@ namespace Private_Secretary
                                             intent.PutExtra("tadeel", 1);
                                             StartActivity(intent);
                                         });
-            builder.SetNegativeButton(Resource.String.cancel, (ad, @as) =>
+            builder.SetNegativeButton(Resource.String.cancel, (senderAlert, args) =>
                                       {
                                           ShowInterstitial2();
                                           ShowInterstitial4();
