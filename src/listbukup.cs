@@ -108,8 +108,8 @@ namespace Private_Secretary
                 alert.SetMessage(Resource.String.restorebukupmsg);
                 alert.SetPositiveButton(Resource.String.btncancel, (c, ev) =>
                 {
-                    var activity12 = new Intent(this, typeof(MainActivity));
-                    this.StartActivity(activity12);
+                    var intent = new Intent(this, typeof(MainActivity));
+                    this.StartActivity(intent);
                     return;
                 });
 
@@ -154,15 +154,15 @@ namespace Private_Secretary
                 try
                 {
                     strpassold = "";
-                    using var db11 = new SQLiteConnection(backupfile, true);
-                    List<SqliteDB.userapp> stockk1 = db11.Query<SqliteDB.userapp>("SELECT * FROM userapp");
+                    using var db = new SQLiteConnection(backupfile, true);
+                    List<SqliteDB.userapp> users = db.Query<SqliteDB.userapp>("SELECT * FROM userapp");
 
-                    foreach (var s11 in stockk1)
+                    foreach (var item in users)
                     {
 
-                        strpassold = s11.passwordapp;
+                        strpassold = item.passwordapp;
                     }
-                    db11.Close();
+                    db.Close();
                 }
                 catch
                 {
@@ -346,14 +346,14 @@ namespace Private_Secretary
             try
             {
                 using var db1 = new SQLiteConnection(dbPath1 + "sglbukupdata.db3", true);
-                List<SqliteDB.sglbukup> stockk = db1.Query<SqliteDB.sglbukup>("SELECT * FROM sglbukup");
+                List<SqliteDB.sglbukup> listd = db1.Query<SqliteDB.sglbukup>("SELECT * FROM sglbukup");
                 tableItems = new List<TableItem>();
                 i = 0;
-                namebukup = new String[stockk.Count];
-                if (stockk.Count > 0)
+                namebukup = new String[listd.Count];
+                if (listd.Count > 0)
                 {
                 
-                    foreach (var s in stockk)
+                    foreach (var s in listd)
                     {
 
                         tableItems.Add(new TableItem(s.Id.ToString() + s.namebukup + s.txtdate.ToString(), Resource.Drawable.key));

@@ -112,28 +112,28 @@ namespace Private_Secretary
 
             if (e.Position == 0)
             {
-                var activity2 = new Intent(this, typeof(kshftntheem));
-                activity2.PutExtra("tsneefbyanat", 1);
-                this.StartActivity(activity2);
+                var intent = new Intent(this, typeof(kshftntheem));
+                intent.PutExtra("tsneefbyanat", 1);
+                this.StartActivity(intent);
             }
 
             if (e.Position == 1)
             {
-                var activity2 = new Intent(this, typeof(kshftntheem));
-                activity2.PutExtra("tsneefbyanat", 2);
-                this.StartActivity(activity2);
+                var intent = new Intent(this, typeof(kshftntheem));
+                intent.PutExtra("tsneefbyanat", 2);
+                this.StartActivity(intent);
             }
             if (e.Position == 2)
             {
-                var activity2 = new Intent(this, typeof(kshftntheem));
-                activity2.PutExtra("tsneefbyanat", 3);
-                this.StartActivity(activity2);
+                var intent = new Intent(this, typeof(kshftntheem));
+                intent.PutExtra("tsneefbyanat", 3);
+                this.StartActivity(intent);
             }
             if (e.Position == 3)
             {
-                var activity2 = new Intent(this, typeof(filesmkttview));
-                activity2.PutExtra("tsneefbyanat", 0);
-                this.StartActivity(activity2);
+                var intent = new Intent(this, typeof(filesmkttview));
+                intent.PutExtra("tsneefbyanat", 0);
+                this.StartActivity(intent);
             }
 
         }
