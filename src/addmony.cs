@@ -185,7 +185,6 @@ namespace Private_Secretary
         {
             base.OnActivityResult(requestCode, resultCode, data);
 
-            #region
             if (resultCode != Result.Ok || data == null)
                 return;
             Android.Net.Uri uri = data.Data;
@@ -209,7 +208,6 @@ namespace Private_Secretary
                     }
                 }
             }
-            #endregion
         }
         private async void Btimg2_Click(object sender, EventArgs e)
         {
@@ -247,11 +245,8 @@ namespace Private_Secretary
             // entry keeps the picked path.
             if (txtv1.Text.Trim() != "")
             {
-                #region check if have permissions
-
                 // Check for permissions
                 await scanslahyh();
-                #endregion poputinfomition
                 // If we have been granted permissions
                 if (slaheyh == true)
                 {
