@@ -21,9 +21,7 @@ using AndroidX.AppCompat.App;
 using Android.Graphics;
 
 using Android.Widget;
-using Android.Runtime;
 using Android.Views;
-using Xamarin.Essentials;
 using Android.Gms.Ads;
 using static Android.Views.ViewGroup;
 using System.Runtime;
