@@ -630,24 +630,24 @@ namespace Private_Secretary
             {
                 string fulldbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "msaryfy.db3");
 
-                string root22 = @"/storage/emulated/0/Download/";
-                root22 = System.IO.Path.Combine(root22, Resources.GetString(Resource.String.nmmn));
-                if (!File.Exists(root22))
+                string folderPath = @"/storage/emulated/0/Download/";
+                folderPath = System.IO.Path.Combine(folderPath, Resources.GetString(Resource.String.nmmn));
+                if (!File.Exists(folderPath))
                 {
-                    System.IO.Directory.CreateDirectory(root22);
+                    System.IO.Directory.CreateDirectory(folderPath);
                 }
-                string dbPath222 = @"/storage/emulated/0/Download/" + Resources.GetString(Resource.String.nmmn) + @"/" + dbName;
+                string backupfile = @"/storage/emulated/0/Download/" + Resources.GetString(Resource.String.nmmn) + @"/" + dbName;
 
                 if (File.Exists(fulldbPath))
                 {
 
-                    if (File.Exists(dbPath222))
+                    if (File.Exists(backupfile))
                     {
                         Toast.MakeText(this, Resource.String.ikatbadef, ToastLength.Long).Show();
                     }
                     else
                     {
-                        File.Copy(fulldbPath, dbPath222, true);
+                        File.Copy(fulldbPath, backupfile, true);
                         Toast.MakeText(this, Resource.String.ysnekh, ToastLength.Long).Show();
                         return true;
                     }
